@@ -1,0 +1,9 @@
+namespace DalneMex.Connect {
+	/// <summary>
+	/// Where data comes from: system-supplied or user-entered.
+	/// </summary>
+	public enum DataSourceType {
+		System,
+		User,
+	}
+}
