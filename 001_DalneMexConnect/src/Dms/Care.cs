@@ -2124,6 +2124,8 @@ namespace DalneMex.Connect.Dms
                         odbcReader = odbcCommand.ExecuteReader();
                         progress = 0;
                         progressCount = 0;
+                        // The list compares with lastCaroffer; the last offer above must not drop out of it.
+                        lastCaroffer = null;
                         while (odbcReader.Read())
                         {
                             progressCount++;
