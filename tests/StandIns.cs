@@ -25,6 +25,43 @@ namespace DalneMex.Tests
             return client;
         }
 
+        /// <summary>
+        /// The checkout's root, from tests/bin/Debug/net48.
+        /// </summary>
+        public static readonly string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
+
+        /// <summary>
+        /// A value of stubs/services.conf, the online services stand-in's settings.
+        /// </summary>
+        public static string config(string key)
+        {
+            foreach (string line in File.ReadAllLines(Path.Combine(repo, "stubs", "services.conf")))
+                if (line.StartsWith(key + "="))
+                    return line.Substring(key.Length + 1);
+            throw new KeyNotFoundException(key);
+        }
+
+        /// <summary>
+        /// A client whose services point at the online services stand-in.
+        /// </summary>
+        public static SettingsClient servicesClient(string dmsType)
+        {
+            SettingsClient client = StandIns.client(dmsType);
+            client.seedsUrl = config("seeds2");
+            client.seedsUsername = config("seedsUser");
+            client.seedsPassword = config("seedsPassword");
+            client.carsUrl = config("cars");
+            client.lantatecUrl = config("tyreprices");
+            client.lantatecUsername = config("tyrepricesUser");
+            client.lantatecPassword = config("tyrepricesPassword");
+            client.partsUrl = "http://127.0.0.1:8086/services.asmx";
+            client.partsUsername = client.partsPassword = "parts";
+            client.partsUploadCode = "UP1";
+            client.parent.soapTimeout = 2;
+            client.parent.lantatecServiceUrl = config("lantatec");
+            return client;
+        }
+
         public static string tempDir()
         {
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dalnemex-" + Guid.NewGuid())).FullName;

@@ -361,6 +361,9 @@ namespace DalneMex.Connect
         [XmlElement("lantatecStatus")]
         public Boolean lantatecStatus;
 
+        [XmlElement("lantatecUrl")]
+        public String lantatecUrl = "https://www.tyreprices.example/de/soap/tyreprices/ ";
+
         [XmlElement("lantatecUsername")]
         public String lantatecUsername = "";
 
@@ -468,6 +471,9 @@ namespace DalneMex.Connect
 
         [XmlElement("infoLocation")]
         public String infoLocation = "";
+
+        [XmlElement("lantatecServiceUrl")]
+        public String lantatecServiceUrl = "https://www.lantatec.example/interface/service";
 
         [XmlElement("proxyDisableDefault")]
         public Boolean proxyDisableDefault = false;

@@ -11,11 +11,12 @@ namespace DalneMex.Connect.Service
     {
         private SettingsClient clientSettings;
         private DalneMex.Connect.LantatecTyrepricesService.partsPortTypeClient clientObj;
-        private string serviceUrl = "https://www.tyreprices.example/de/soap/tyreprices/ ";
+        private string serviceUrl;
         
         public LantatecTyreprices(SettingsClient client)
         {
             clientSettings = client;
+            serviceUrl = client.lantatecUrl;
         }
 
         private DalneMex.Connect.LantatecTyrepricesService.partsPortTypeClient client
