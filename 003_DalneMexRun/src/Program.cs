@@ -123,6 +123,11 @@ namespace DalneMex.Run
                     customerOne.serviceObject = lantatecSeedsClient;
                     success = customerOne.fetchLantatecSeedsData(path, new CustomerOne.reportingDelegate(reportStatus));
                     break;
+                case "OneDealer":
+                    OneDealer oneDealer = new OneDealer(client);
+                    oneDealer.serviceObject = lantatecSeedsClient;
+                    success = oneDealer.fetchLantatecSeedsData(path, new OneDealer.reportingDelegate(reportStatus));
+                    break;
             }
 
             if (success) {
@@ -284,6 +289,10 @@ namespace DalneMex.Run
                         log.current.addClient(client.name);
                         transferred = false;
 
+                        if (client.partsStatus) {
+                            transferPartsData(client);
+                            transferred = true;
+                        }
                         if (client.seedsStatus) {
                             transferSeedsData(client);
                             transferred = true;
