@@ -49,13 +49,15 @@ namespace DalneMex.Control
         /// The client node's position under "clients" and its key must equal the client's index in
         /// settings.clients. Page handlers read SelectedNode.Parent.Index, or SelectedNode.Index on
         /// the client node, as the client index, and other code finds nodes by the name "client"
-        /// plus that index. The four sub-nodes must stay direct children of the client node for the
+        /// plus that index. The five sub-nodes must stay direct children of the client node for the
         /// same reason.
         /// </summary>
         private TreeNode addClientToTree(TreeNode parentNode, int clientKey, string clientName)
         {
             TreeNode dmsNode = new TreeNode("Dealer Management System");
             dmsNode.Tag = "dms";
+            TreeNode partsNode = new TreeNode("LANTATEC parts");
+            partsNode.Tag = "parts";
             TreeNode seedsNode = new TreeNode("SEEDS");
             seedsNode.Tag = "seeds";
             TreeNode carsNode = new TreeNode("LANTATEC cars");
@@ -65,10 +67,11 @@ namespace DalneMex.Control
             TreeNode client = parentNode.Nodes.Add("client" + clientKey.ToString(), clientName);
             client.Tag = "client";
             dmsNode.Name = "dms" + clientKey.ToString();
+            partsNode.Name = "parts" + clientKey.ToString();
             seedsNode.Name = "seeds" + clientKey.ToString();
             carsNode.Name = "cars" + clientKey.ToString();
             lantatecNode.Name = "lantatec" + clientKey.ToString();
-            client.Nodes.AddRange(new TreeNode[] { dmsNode, seedsNode, carsNode, lantatecNode });
+            client.Nodes.AddRange(new TreeNode[] { dmsNode, partsNode, seedsNode, carsNode, lantatecNode });
             return client;
         }
 
