@@ -25,9 +25,17 @@ namespace DalneMex.Stubs
             while (true)
             {
                 TcpClient client = listener.AcceptTcpClient();
-                var server = new TcpClient(target[0], int.Parse(target[1]));
-                new Thread(() => copy(server.GetStream(), client.GetStream())) { IsBackground = true }.Start();
-                new Thread(() => forwardCommands(client.GetStream(), server.GetStream())) { IsBackground = true }.Start();
+                try
+                {
+                    Stream fromClient = client.GetStream(), toServer = new TcpClient(target[0], int.Parse(target[1])).GetStream();
+                    new Thread(() => copy(toServer, fromClient)) { IsBackground = true }.Start();
+                    new Thread(() => forwardCommands(fromClient, toServer)) { IsBackground = true }.Start();
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.Message);
+                    client.Close();
+                }
             }
         }
 
@@ -94,6 +102,33 @@ namespace DalneMex.Stubs
             sql = Regex.Replace(sql, @"\bCOUNT\(\*\)", "dalnemex.int32(COUNT(*))", RegexOptions.IgnoreCase);
             // SUM of a REAL column is DOUBLE in MariaDB; the readers' GetFloat expects REAL.
             sql = replaceCall(sql, "sum", inner => "CAST(SUM(" + inner + ") AS FLOAT)");
+            // T-SQL: [name] quoting, three-part names database.dbo.table (MariaDB: database.table)
+            sql = Regex.Replace(sql, @"\[([^\]\r\n]*)\]", "\"$1\"");
+            sql = Regex.Replace(sql, "\"([^\"]+)\"\\.\"dbo\"\\.", "\"$1\".");
+            // T-SQL: SELECT TOP n ... is ... LIMIT n at the end of that query
+            sql = replaceTop(sql);
+            // T-SQL: DATEDIFF(unit, a, b), GETDATE(), DATALENGTH(x)
+            sql = Regex.Replace(sql, @"\bDATEDIFF\(\s*(day|hour|minute)\s*,", "TIMESTAMPDIFF($1,", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bGETDATE\(\)", "NOW()", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bDATALENGTH\(", "LENGTH(", RegexOptions.IgnoreCase);
+            // SAP HANA: a schema named by a number, 1.TABLE
+            sql = Regex.Replace(sql, @"(?<![\w.""'])(\d+)\.(?=[A-Za-z_])", "\"$1\".");
+            return sql;
+        }
+
+        static string replaceTop(string sql)
+        {
+            Match m;
+            while ((m = Regex.Match(sql, @"\bTOP\s+(\d+)\s+", RegexOptions.IgnoreCase)).Success)
+            {
+                int depth = 0, end = m.Index + m.Length;
+                for (; end < sql.Length; end++)
+                {
+                    if (sql[end] == '(') depth++;
+                    else if (sql[end] == ')' && --depth < 0) break;
+                }
+                sql = sql.Substring(0, m.Index) + sql.Substring(m.Index + m.Length, end - m.Index - m.Length) + " LIMIT " + m.Groups[1].Value + sql.Substring(end);
+            }
             return sql;
         }
 

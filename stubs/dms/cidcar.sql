@@ -1,0 +1,41 @@
+-- Stand-in for the cidcar database (SQL Anywhere, DSN Cidcar, database cidcar): the tables under the schema dba
+-- (a database of its own here) and FZGV_Vertrag that Dms/Cidcar.cs queries, with sample rows; dates relative to today.
+DROP DATABASE IF EXISTS cidcar;
+CREATE DATABASE cidcar;
+DROP DATABASE IF EXISTS dba;
+CREATE DATABASE dba;
+USE cidcar;
+
+CREATE OR REPLACE TABLE dba.Kunde_Fet ("KdStammCode" VARCHAR(60), "KundenNr" INT, "KAnrede" VARCHAR(60), "KTitel" VARCHAR(60), "KVorname" VARCHAR(60), "KundenNachname" VARCHAR(60), "KZusatz" VARCHAR(60), "KStrasse" VARCHAR(60), "Landcode" VARCHAR(60), "KPlz" VARCHAR(60), "KOrt" VARCHAR(60), "KTelPriv" VARCHAR(60), "KTelGes" VARCHAR(60), "KTelMob" VARCHAR(60), "KFax" VARCHAR(60), "KEmail" VARCHAR(60), "KGeburtsdatum" DATE, "Kundentyp" VARCHAR(60), "ChAnlageDatum" DATE, "ChAenderungsDatum" DATE, "LoeschKz" VARCHAR(60), "BerufsNr" VARCHAR(60), "BranchenNr" VARCHAR(60), "Firmencode" VARCHAR(60));
+INSERT INTO dba.Kunde_Fet VALUES ('A', 1001, 'Herr', 'Dr.', 'Gerd', 'Lorenz', '', 'Parkallee 4', 'D', '28195', 'Bremen', '0421 123', '0421 456', '0151 789', '', 'g.lorenz@example.org', '1968-05-02', 'I', CURDATE() - INTERVAL 800 DAY, CURDATE() - INTERVAL 3 DAY, 'N', '7', '3', '1');
+INSERT INTO dba.Kunde_Fet VALUES ('A', 1002, 'Firma', '', '', 'Bau GmbH', '', 'Hafenstr. 1', 'D', '28217', 'Bremen', '', '', '', '', 'info@bau.example', NULL, 'K', CURDATE() - INTERVAL 500 DAY, CURDATE() - INTERVAL 40 DAY, 'N', '', '3', '1');
+INSERT INTO dba.Kunde_Fet VALUES ('A', 1003, '', '', 'Alt', 'Geloescht', '', '', '', '', '', '', '', '', '', '', NULL, 'I', CURDATE() - INTERVAL 900 DAY, CURDATE() - INTERVAL 900 DAY, 'J', '', '', '1');
+CREATE OR REPLACE TABLE dba.Beruf_Fetch ("BerufsName" VARCHAR(60), "BerufsNr" VARCHAR(60));
+INSERT INTO dba.Beruf_Fetch VALUES ('Arzt', '7');
+CREATE OR REPLACE TABLE dba.Branche_Fetch ("BranchenName" VARCHAR(60), "BranchenNr" VARCHAR(60));
+INSERT INTO dba.Branche_Fetch VALUES ('Bauwesen', '3');
+CREATE OR REPLACE TABLE dba.DatenschutzerklaerungFetch ("DSEAbgabedatum" DATE, "DSEMarketingeinverstaendnis" VARCHAR(60), "DSEKontaktBriefJN" VARCHAR(60), "DSEKontaktEmailJN" VARCHAR(60), "DSEKontaktSMSMMSJN" VARCHAR(60), "DSEKontaktTelefonJN" VARCHAR(60), "DSEKontaktFaxJN" VARCHAR(60), "DSENr" INT, "Herstellerbezeichnung" VARCHAR(60), "KdStammCode" VARCHAR(60), "KundenNr" INT, "Herstellercode" VARCHAR(60));
+INSERT INTO dba.DatenschutzerklaerungFetch VALUES (CURDATE() - INTERVAL 200 DAY, 'J', 'J', 'J', 'N', 'N', 'N', 1, 'Hersteller', 'A', 1001, '570');
+INSERT INTO dba.DatenschutzerklaerungFetch VALUES (CURDATE() - INTERVAL 20 DAY, 'N', 'N', 'N', 'N', 'J', 'N', 2, 'Autohaus', 'A', 1001, '100');
+INSERT INTO dba.DatenschutzerklaerungFetch VALUES (CURDATE() - INTERVAL 10 DAY, 'J', 'J', 'N', 'N', 'N', 'N', 3, 'Autohaus', 'A', 1002, '100');
+CREATE OR REPLACE TABLE dba.Fzg_Fetch ("aktBesKdnr" VARCHAR(60), "aktKz" VARCHAR(60), "FahrgNr" VARCHAR(60), "Fzgnr" VARCHAR(60), "Modellcode" VARCHAR(60), "Modellbezeichnung" VARCHAR(60), "ModellgrpCode" VARCHAR(60), "Zuldat" DATE, "lKMSt" INT, "nHU" DATE, "FZGGarantie" DATE, "FZGZusatzGarantie" DATE, "nInsp" DATE, "Firmencode" VARCHAR(60), "Reifh" VARCHAR(60), "ChAnlageDatum" DATE, "ChAenderungsDatum" DATE, "LoeschKz" VARCHAR(60), "MotNr" VARCHAR(60), "FzgBez3" VARCHAR(60), "FzgCode3" VARCHAR(60), "FzgCode1" VARCHAR(60));
+INSERT INTO dba.Fzg_Fetch VALUES ('1001', 'HB-GL 68', 'WDD2050001F000001', '501', '205', 'C 220 d', 'C', '2019-04-01', 78000, CURDATE() + INTERVAL 150 DAY, '2023-04-01', '2025-04-01', CURDATE() + INTERVAL 60 DAY, '1', 'Heck', CURDATE() - INTERVAL 800 DAY, CURDATE() - INTERVAL 3 DAY, 'N', 'OM654', 'SV-77', 'SV', '570');
+INSERT INTO dba.Fzg_Fetch VALUES ('1002', 'HB-BG 1', 'WDB9066331S000002', '502', '906', 'Sprinter', 'T', '2017-09-15', 190000, '1901-01-01', NULL, NULL, NULL, '1', '', CURDATE() - INTERVAL 500 DAY, CURDATE() - INTERVAL 40 DAY, 'N', '', '', '', '570');
+CREATE OR REPLACE TABLE dba.Hersteller_Fetch ("Herstellerbezeichnung" VARCHAR(60), "Herstellercode" VARCHAR(60), "Firmencode" VARCHAR(60));
+INSERT INTO dba.Hersteller_Fetch VALUES ('Mercedes-Benz', '570', '1');
+CREATE OR REPLACE TABLE dba.FZGDetails_Fetch ("AnzlVbes" INT, "Fzgnr" VARCHAR(60), "Firmencode" VARCHAR(60));
+INSERT INTO dba.FZGDetails_Fetch VALUES (1, '501', '1');
+CREATE OR REPLACE TABLE dba.FzgGarantie_Fetch ("LeasingEndeDat" DATE, "GarantieAllgemeinDatum" DATE, "GarantieZusatzDatum" DATE, "GarantieGWDatum" DATE, "Fzgnr" VARCHAR(60), "Firmencode" VARCHAR(60));
+INSERT INTO dba.FzgGarantie_Fetch VALUES (CURDATE() + INTERVAL 300 DAY, '2021-04-01', '2024-04-01', '2022-04-01', '501', '1');
+CREATE OR REPLACE TABLE dba.Fahrzeug_TerminLetzter ("LWSTTermin" DATE, "fzgnr" VARCHAR(60), "firmencode" VARCHAR(60));
+INSERT INTO dba.Fahrzeug_TerminLetzter VALUES (CURDATE() - INTERVAL 12 DAY, '501', '1');
+CREATE OR REPLACE TABLE dba.Auftragskopf_Fetch ("Firmencode" VARCHAR(60), "Fzgnr" VARCHAR(60), "atrgkopfannahmedatum" DATE, "SrvStdOrtNr" VARCHAR(60));
+INSERT INTO dba.Auftragskopf_Fetch VALUES ('1', '501', CURDATE() - INTERVAL 30 DAY, 'HB1');
+INSERT INTO dba.Auftragskopf_Fetch VALUES ('1', '501', CURDATE() - INTERVAL 5 DAY, 'HB2');
+CREATE OR REPLACE TABLE FZGV_Vertrag ("FZGV_Vertragsende" DATE, "FirmenCode" VARCHAR(60), "Fzgnr" VARCHAR(60), "FZGV_Vertragsart" VARCHAR(60));
+INSERT INTO FZGV_Vertrag VALUES (CURDATE() + INTERVAL 400 DAY, '1', '501', 'Garantieverlaengerung');
+INSERT INTO FZGV_Vertrag VALUES (CURDATE() + INTERVAL 900 DAY, '1', '501', 'Wartung');
+CREATE OR REPLACE TABLE dba.AuftragsRechnungsKopf_Fetch ("RechRef1" INT, "RechRef2" INT, "RechVz" VARCHAR(60), "RechNr" INT, "AtrgDatum" DATE, "RechDatum" DATE, "RechGegrucktWann" DATE, "GesBrutto" DECIMAL(11,2), "GesMwSt" DECIMAL(11,2), "ArbBrutto" DECIMAL(11,2), "TeileBrutto" DECIMAL(11,2), "SonstBrutto" DECIMAL(11,2), "KdStammCode" VARCHAR(60), "KundenNr" INT, "RechnungsKdNr" INT, "VorgArtBezeichnung" VARCHAR(60), "FzgFgstNr" VARCHAR(60), "FzgAktKz" VARCHAR(60), "FahrzeugNr" INT, "FzgHerst" VARCHAR(60), "Firmencode" VARCHAR(60));
+INSERT INTO dba.AuftragsRechnungsKopf_Fetch VALUES (4711, 1, 'RE', 815, CURDATE() - INTERVAL 4 DAY, CURDATE() - INTERVAL 2 DAY, CURDATE() - INTERVAL 2 DAY, 595.0, 95.0, 300.0, 295.0, 0, 'A', 1001, 1001, 'Inspektion', 'WDD2050001F000001', 'HB-GL 68', 501, '570', '1');
+INSERT INTO dba.AuftragsRechnungsKopf_Fetch VALUES (4712, 1, 'ZZ', 816, CURDATE() - INTERVAL 3 DAY, CURDATE() - INTERVAL 1 DAY, CURDATE() - INTERVAL 1 DAY, 10, NULL, NULL, NULL, NULL, 'A', 1002, 1002, '', '', '', 502, '', '1');
+INSERT INTO dba.AuftragsRechnungsKopf_Fetch VALUES (4000, 1, 'RE', 700, CURDATE() - INTERVAL 400 DAY, CURDATE() - INTERVAL 400 DAY, CURDATE() - INTERVAL 400 DAY, 99, NULL, NULL, NULL, NULL, 'A', 1002, 1002, '', '', '', 502, '', '1');
