@@ -95,6 +95,8 @@ namespace DalneMex.Tests
             LantatecCarsDataCar golf = data.cars.Single(c => c.fin == "WVWZZZ1KZAW000001");
             Assert.Equal("2021-03-15", golf.erstzulassung);
             Assert.Equal((DateTime.Today.Year + 1) + "-03-00", golf.hu_au);
+            // six digits are yyMMdd of the 1900s
+            Assert.Equal("1999-06-10", data.cars.Single(c => c.fin == "WVGZZZ5NZLW000002").erstzulassung);
             Assert.Equal("1", data.jobs.Single(j => j.auftrag_nr == "A5001").als_einnahme_einrechnen);
 
             LantatecCarsDataCaroffer offer = data.caroffers.Single();

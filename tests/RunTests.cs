@@ -66,15 +66,20 @@ namespace DalneMex.Tests
         [Fact]
         public void full_run_when_due_then_delta_runs_in_the_window()
         {
-            Settings settings = freshSettings(careClient());
+            SettingsClient oneDealer = StandIns.servicesClient("OneDealer");
+            oneDealer.name = "OneDealer-Mandant";
+            oneDealer.seedsStatus = true;
+            oneDealer.seedsTransferJobs = false;
+            Settings settings = freshSettings(careClient(), oneDealer);
             string carsFolder = Path.Combine(StandIns.config("folder"), "cars", settings.clients[0].carsClientId + "_");
             string output = run();
             Assert.Contains("Mandant Care-Mandant", output);
             Log first = log();
             Assert.False(first.isRunning);
             Assert.Equal("success", first.getLastEntry().status);
-            Assert.Equal(new[] { "Care-Mandant" }, first.getLastEntry().clients);
+            Assert.Equal(new[] { "Care-Mandant", "OneDealer-Mandant" }, first.getLastEntry().clients);
             Assert.Contains(first.getLastEntry().messages, m => m.text == "(schrott.csv) schrott.csv: 2 Zeilen empfangen");
+            Assert.Equal(2, first.getLastEntry().messages.SkipWhile(m => m.text != "Mandant OneDealer-Mandant").Count(m => m.text.Contains(".csv) OK: ")));
             Assert.Single(Directory.GetFiles(carsFolder, "import-*.xml"));
             Assert.Contains(settings.clientId + ";", File.ReadAllText(Path.Combine(StandIns.config("folder"), "lantatec", "pings.log")));
 

@@ -61,7 +61,7 @@ INSERT INTO RPAKREP VALUES
  ('1', '01', '1001', 'B-AB 123', 'GOLF', 'PKW', 'Golf VIII', 'WVWZZZ1KZAW000001', 45210, 1210315, dalnemex.caredate(30), 2021, 3, 110, 1498, 0,
   1260315, 0, 'GOLF BECKER', 'Blau', dalnemex.caredate(0), dalnemex.caredate(800), 1210315, 100000, 'Garantie+', 1210315, 'J', 'Zusatz', 1210315, 1260315, 150000, 'CZD123', '',
   'LA5W', 'M', 'TW', 'Stoff', 'S', 5, 150, 'J', 'B', 'M', 'BR123', '', '1'),
- ('1', '01', '1002', 'HH-XY 9', 'TIGUAN', 'SUV', 'Tiguan', 'WVGZZZ5NZLW000002', 88000, 1190610, dalnemex.caredate(400), 2019, 6, 140, 1968, 1,
+ ('1', '01', '1002', 'HH-XY 9', 'TIGUAN', 'SUV', 'Tiguan', 'WVGZZZ5NZLW000002', 88000, 990610, dalnemex.caredate(400), 2019, 6, 140, 1968, 1,
   0, 0, 'TIGUAN SCHULZ', 'Weiss', dalnemex.caredate(10), dalnemex.caredate(700), 0, 0, '', 0, '', '', 0, 0, 0, 'DFG456', '',
   'LC9A', 'U', 'AL', 'Leder', 'L', 5, 190, 'J', 'D', 'A', 'BR456', '', '2');
 INSERT INTO RPCQREP VALUES
