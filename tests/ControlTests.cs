@@ -115,6 +115,21 @@ namespace DalneMex.Tests
             Assert.Equal(7, Settings.loadStrict(path).soapTimeout);
         }
 
+        /// <summary>
+        /// Starts the test run and pumps the window's messages until it reports its end.
+        /// </summary>
+        static ListBox runToEnd(DetailsForm details)
+        {
+            details.testButton_Click();
+            ListBox messages = (ListBox)details.Controls.Find("messagesList", true)[0];
+            for (int i = 0; i < 200 && !messages.Items.Contains("Testlauf beendet."); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            return messages;
+        }
+
         [Fact]
         public void test_run_window_runs_the_service_and_lists_its_messages()
         {
@@ -125,26 +140,14 @@ namespace DalneMex.Tests
             var details = new DetailsForm(0);
             details.Show();
             details.selectService("LANTATEC Reifenbarometer");
-            details.testButton_Click();
-            ListBox messages = (ListBox)details.Controls.Find("messagesList", true)[0];
-            for (int i = 0; i < 200 && !messages.Items.Contains("Testlauf beendet."); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
+            ListBox messages = runToEnd(details);
             Assert.Contains("Daten gespeichert: 2 in LANTATEC-Reifenbarometer.csv", messages.Items.Cast<string>());
             Assert.Contains("Login: ERROR: Anmeldung fehlgeschlagen", messages.Items.Cast<string>());
 
             // the default service is LANTATEC parts; errors are marked
             details = new DetailsForm(0);
             details.Show();
-            details.testButton_Click();
-            messages = (ListBox)details.Controls.Find("messagesList", true)[0];
-            for (int i = 0; i < 200 && !messages.Items.Contains("Testlauf beendet."); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
+            messages = runToEnd(details);
             Assert.Contains("FEHLER: LANTATEC-parts-Server: Anmeldung fehlgeschlagen.", messages.Items.Cast<string>());
         }
     }

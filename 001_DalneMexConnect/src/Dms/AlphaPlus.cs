@@ -64,6 +64,29 @@ namespace DalneMex.Connect.Dms
         }
 
         /**
+         * the storage, company and subsidiary conditions on TEILE t, each unless "all" is set
+         */
+        private static string stockConditions(bool allStorageIds, string storageId, bool allCompanies, string company,
+            bool allSubsidiaries, string subsidiary, List<object> values)
+        {
+            string conditions = "";
+            if (!allStorageIds)
+            {
+                conditions += " and t.LAGER = ?";
+                values.Add(storageId);
+            }
+            if (!allCompanies)
+            {
+                conditions += " and " + inCondition("t.FIRMA", company, values);
+            }
+            if (!allSubsidiaries)
+            {
+                conditions += " and " + inCondition("t.FILIALE", subsidiary, values);
+            }
+            return conditions;
+        }
+
+        /**
          * one semicolon-separated line of all columns; dates as yyyy-MM-dd
          */
         private string createCsvRow(OdbcDataReader reader)
@@ -128,19 +151,8 @@ namespace DalneMex.Connect.Dms
         {
             string query = @"select t.TNR, MIN(t.BEZ), CAST(SUM(t.BESTAND) AS FLOAT), DATE_FORMAT(MAX(t.ZUGANG), '%d.%m.%Y'), DATE_FORMAT(MAX(t.ABGANG), '%d.%m.%Y')
                              from TEILE t where t.BESTAND > 0 and t.ZUGANG is not null";
-            if (!clientSettings.partsAllStorageIds)
-            {
-                query += " and t.LAGER = ?";
-                values.Add(clientSettings.partsStorageId);
-            }
-            if (!clientSettings.partsAllCompanies)
-            {
-                query += " and " + inCondition("t.FIRMA", clientSettings.partsCompany, values);
-            }
-            if (!clientSettings.partsAllSubsidiaries)
-            {
-                query += " and " + inCondition("t.FILIALE", clientSettings.partsSubsidiary, values);
-            }
+            query += stockConditions(clientSettings.partsAllStorageIds, clientSettings.partsStorageId, clientSettings.partsAllCompanies, clientSettings.partsCompany,
+                clientSettings.partsAllSubsidiaries, clientSettings.partsSubsidiary, values);
             if (clientSettings.partsBrands != null && clientSettings.partsBrands.Length > 0)
             {
                 query += " and " + inCondition("t.MARKE", clientSettings.partsBrands, values);
@@ -481,19 +493,8 @@ namespace DalneMex.Connect.Dms
                 report("Exportiere Daten für LANTATEC Reifenbarometer...", 0);
                 string query = "select t.TNR, t.BEZ, t.MARKE, t.VKPREIS, t.BESTAND from TEILE t where t.REIFEN = 'J' and t.BESTAND > 0";
                 List<object> values = new List<object>();
-                if (!clientSettings.lantatecAllStorageIds)
-                {
-                    query += " and t.LAGER = ?";
-                    values.Add(clientSettings.lantatecStorageId);
-                }
-                if (!clientSettings.lantatecAllCompanies)
-                {
-                    query += " and " + inCondition("t.FIRMA", clientSettings.lantatecCompany, values);
-                }
-                if (!clientSettings.lantatecAllSubsidiaries)
-                {
-                    query += " and " + inCondition("t.FILIALE", clientSettings.lantatecSubsidiary, values);
-                }
+                query += stockConditions(clientSettings.lantatecAllStorageIds, clientSettings.lantatecStorageId, clientSettings.lantatecAllCompanies, clientSettings.lantatecCompany,
+                    clientSettings.lantatecAllSubsidiaries, clientSettings.lantatecSubsidiary, values);
                 connect();
                 report("Verbindung zu Alpha Plus über ODBC hergestellt", 10);
                 int count = writeCsv(tempPath, "LANTATEC-Reifenbarometer.csv", "Artikelnummer;Bezeichnung;Marke;Preis;Bestand", query + " order by t.TNR", values, report);
