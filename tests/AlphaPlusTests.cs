@@ -11,7 +11,7 @@ namespace DalneMex.Tests
     public class AlphaPlusTests
     {
         [Fact]
-        public void inventory_filters_by_storage_and_company()
+        public void inventoryFiltersByStorageAndCompany()
         {
             var client = StandIns.client("AlphaPlus");
             client.partsAllStorageIds = true;
@@ -39,7 +39,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void seeds_export_with_jobs_and_maintenance_date()
+        public void seedsExportWithJobsAndMaintenanceDate()
         {
             var client = StandIns.client("AlphaPlus");
             client.seedsTransferMaintenanceDate = true;
@@ -73,7 +73,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void cars_export_full_and_delta()
+        public void carsExportFullAndDelta()
         {
             var client = StandIns.client("AlphaPlus");
             client.carsClientId = "AP";
@@ -98,7 +98,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void tyreprices_and_connection_test()
+        public void tyrepricesAndConnectionTest()
         {
             var client = StandIns.client("AlphaPlus");
             string dir = StandIns.tempDir();

@@ -11,7 +11,7 @@ namespace DalneMex.Tests
     public class CareTests
     {
         [Fact]
-        public void inventory_sorts_parts_into_akt_ueber_schrott()
+        public void inventorySortsPartsIntoAktUeberSchrott()
         {
             var client = StandIns.client("Care");
             string dir = StandIns.tempDir();
@@ -42,7 +42,7 @@ namespace DalneMex.Tests
         [InlineData("RRBPREP")]
         [InlineData("RRBUREP, RRBPREP")]
         [InlineData("RRBUREP")]
-        public void seeds_export_writes_customers_cars_and_invoices(string dseTable)
+        public void seedsExportWritesCustomersCarsAndInvoices(string dseTable)
         {
             var client = StandIns.client("Care");
             client.seedsCareDseTable = dseTable;
@@ -76,7 +76,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void cars_export_full_and_delta()
+        public void carsExportFullAndDelta()
         {
             var client = StandIns.client("Care");
             client.carsTransferCaroffers = true;
@@ -123,7 +123,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void brands_and_connection_test()
+        public void brandsAndConnectionTest()
         {
             Assert.Equal(new[] { "AU", "SK", "VW" }, Care.staticDiscoverBrands(StandIns.client("Care")).Split(',').OrderBy(b => b));
             Assert.True(Care.staticTestConnection("Care", "dms", "dms"));

@@ -51,7 +51,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void settings_dialog_edits_are_saved_or_dropped()
+        public void settingsDialogEditsAreSavedOrDropped()
         {
             string path = Path.Combine(StandIns.tempDir(), "settings.xml");
             useSettings(path, StandIns.client("AlphaPlus"), StandIns.client("Care"));
@@ -131,7 +131,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void test_run_window_runs_the_service_and_lists_its_messages()
+        public void testRunWindowRunsTheServiceAndListsItsMessages()
         {
             SettingsClient client = StandIns.servicesClient("AlphaPlus");
             client.lantatecPassword = "falsch";

@@ -8,7 +8,7 @@ namespace DalneMex.Tests
     public class LantatecCarsDataTests
     {
         [Fact]
-        public void save_splits_entries_into_the_numbered_files_that_cars_reads()
+        public void saveSplitsEntriesIntoTheNumberedFilesThatCarsReads()
         {
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "semagcars-" + Guid.NewGuid())).FullName;
             LantatecCarsData.savePath = Path.Combine(dir, "semagcars.xml");

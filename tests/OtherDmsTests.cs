@@ -16,7 +16,7 @@ namespace DalneMex.Tests
         [Theory]
         [InlineData(true, true)]
         [InlineData(false, false)]
-        public void cidcar_seeds_export_writes_K_F_R_records(bool terminLetzter, bool fzgVertrag)
+        public void cidcarSeedsExportWritesKFRRecords(bool terminLetzter, bool fzgVertrag)
         {
             var client = StandIns.client("Cidcar");
             client.seedsCidcarUseViewTerminLetzter = terminLetzter;
@@ -54,7 +54,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void customerone_seeds_and_cars_exports()
+        public void customerOneSeedsAndCarsExports()
         {
             var client = StandIns.client("CustomerOne");
             client.seedsTransferVehicleorders = true;
@@ -73,7 +73,8 @@ namespace DalneMex.Tests
             Assert.Equal(1, new CustomerOne(client) { serviceObject = new Cars(client) }.fetchLantatecCarsData(dir, reports.report, false, false));
             LantatecCarsData data = read(Path.Combine(dir, "semagcars1.xml"));
             Assert.Equal(new[] { "G-1001", "G-1002" }, data.caroffers.Select(o => o.KommissionsNr));
-            Assert.Equal(new[] { "Sitzheizung", "Navigationssystem Comand" }, data.caroffers[0].extras.Select(e => e.Ausstattungstext));
+            // a trailing incomplete group after complete ones is added too
+            Assert.Equal(new[] { "Sitzheizung", "Navigationssystem Comand", "Klimaanlage" }, data.caroffers[0].extras.Select(e => e.Ausstattungstext));
             Assert.Equal(new[] { "Scheckheft", "Nichtraucher" }, data.caroffers[0].properties.Select(p => p.Text));
 
             // delta: changed within carsDeltaExport minutes
@@ -84,7 +85,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void onedealer_seeds_rows_quote_text_and_hex_bytes()
+        public void oneDealerSeedsRowsQuoteTextAndHexBytes()
         {
             var client = StandIns.client("OneDealer");
             string dir = StandIns.tempDir();
@@ -104,7 +105,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void connection_tests()
+        public void connectionTests()
         {
             Assert.True(Cidcar.staticTestConnection("Cidcar", "dms", "dms"));
             Assert.False(Cidcar.staticTestConnection("Cidcar", "dms", "falsch"));

@@ -64,7 +64,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void full_run_when_due_then_delta_runs_in_the_window()
+        public void fullRunWhenDueThenDeltaRunsInTheWindow()
         {
             SettingsClient oneDealer = StandIns.servicesClient("OneDealer");
             oneDealer.name = "OneDealer-Mandant";
@@ -101,7 +101,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void failed_upload_ends_in_error_and_sends_the_report()
+        public void failedUploadEndsInErrorAndSendsTheReport()
         {
             SettingsClient client = StandIns.servicesClient("AlphaPlus");
             client.seedsStatus = true;
@@ -118,7 +118,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void settings_problems_and_clients_without_services()
+        public void settingsProblemsAndClientsWithoutServices()
         {
             freshSettings();
             File.Delete(Path.Combine(dataPath, "settings.xml"));
@@ -143,7 +143,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void log_running_state_survives_save_and_load()
+        public void logRunningStateSurvivesSaveAndLoad()
         {
             string path = Path.Combine(StandIns.tempDir(), "log.xml");
             Log log = Log.load(path);

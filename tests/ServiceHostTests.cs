@@ -10,11 +10,14 @@ namespace DalneMex.Tests
     public class ServiceHostTests
     {
         [Fact]
-        public void worker_tick_starts_run_exe()
+        public void workerTickStartsRunExe()
         {
             string dataPath = "/usr/share/DalneMex/DalneMex";
             Directory.CreateDirectory(dataPath);
             File.Delete(Path.Combine(dataPath, "log.xml"));
+            // a new install: no run folder yet, and Reifenbarometer is the client's only service
+            if (Directory.Exists(Path.Combine(dataPath, "run")))
+                Directory.Delete(Path.Combine(dataPath, "run"), true);
             Settings.savePath = Path.Combine(dataPath, "settings.xml");
             var settings = new Settings { scheduleTimeHours = 0, scheduleTimeMinutes = 0, scheduleSunday = true, lantatecServiceUrl = StandIns.config("lantatec") };
             SettingsClient client = StandIns.servicesClient("AlphaPlus");

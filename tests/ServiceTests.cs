@@ -18,7 +18,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void seeds2_uploads_files_and_answers_the_last_invoice_date()
+        public void seeds2UploadsFilesAndAnswersTheLastInvoiceDate()
         {
             SettingsClient client = StandIns.servicesClient("Care");
             string dir = StandIns.tempDir();
@@ -49,7 +49,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void seeds2_over_sftp_checks_the_host_key()
+        public void seeds2OverSftpChecksTheHostKey()
         {
             SettingsClient client = StandIns.servicesClient("Cidcar");
             client.seedsSftpEnabled = true;
@@ -76,7 +76,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void unreachable_server_returns_false_with_an_error_report()
+        public void unreachableServerReturnsFalseWithAnErrorReport()
         {
             SettingsClient client = StandIns.client("Care");
             client.partsUrl = client.seedsUrl;
@@ -90,7 +90,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void cars_uploads_bzip2_files_and_answers_lower_bounds_from_them()
+        public void carsUploadsBzip2FilesAndAnswersLowerBoundsFromThem()
         {
             SettingsClient client = StandIns.servicesClient("Care");
             client.carsClientId = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -132,7 +132,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void tyreprices_logs_in_and_imports()
+        public void tyrepricesLogsInAndImports()
         {
             SettingsClient client = StandIns.servicesClient("AlphaPlus");
             string dir = StandIns.tempDir();
@@ -147,11 +147,11 @@ namespace DalneMex.Tests
             reports = new Reports();
             new LantatecTyreprices(client).uploadFile(dir, reports.report);
             Assert.Contains("Login: ERROR: Anmeldung fehlgeschlagen", reports.messages);
-            Assert.Contains("Import: ERROR: Sitzung ungueltig", reports.messages);
+            Assert.Contains("Import: ERROR: Sitzung ungültig", reports.messages);
         }
 
         [Fact]
-        public void parts_uploads_the_three_files_to_the_quanoria_service()
+        public void partsUploadsTheThreeFilesToTheQuanoriaService()
         {
             SettingsClient client = StandIns.servicesClient("Care");
             string dir = StandIns.tempDir();
@@ -169,7 +169,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void lantatec_ping_error_report_and_version()
+        public void lantatecPingErrorReportAndVersion()
         {
             Settings settings = StandIns.servicesClient("Care").parent;
             settings.clientId = "C" + Guid.NewGuid().ToString("N").Substring(0, 6);

@@ -19,7 +19,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void isRunDue_follows_weekdays_and_time()
+        public void isRunDueFollowsWeekdaysAndTime()
         {
             DateTime today = DateTime.Today;
             DateTime lateYesterday = today.AddDays(-1).AddHours(23).AddMinutes(59);
@@ -34,7 +34,7 @@ namespace DalneMex.Tests
         }
 
         [Fact]
-        public void save_and_load_round_trip()
+        public void saveAndLoadRoundTrip()
         {
             string path = Path.Combine(Path.GetTempPath(), "dalnemex-settings-" + Guid.NewGuid() + ".xml");
             var settings = Settings.load(path);

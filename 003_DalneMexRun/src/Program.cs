@@ -207,9 +207,10 @@ namespace DalneMex.Run
 
         static void transferLantatecData(SettingsClient client)
         {
-            // The directory is not created here; this path relies on an earlier step in the run
-            // having created it.
             string path = Directory.GetParent(Application.CommonAppDataPath).ToString() + "\\run";
+            if (!(Directory.Exists(path))) {
+                Directory.CreateDirectory(path);
+            }
             bool success = false;
 
             switch (client.dmsType) {

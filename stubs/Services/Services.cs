@@ -94,14 +94,14 @@ namespace DalneMex.Stubs
 
         string carsImport(string auth_key, string data, string kind)
         {
-            if (auth_key != config["carsAuthKey"]) return "error: auth_key ungueltig";
+            if (auth_key != config["carsAuthKey"]) return "error: auth_key ungültig";
             try
             {
                 string xml = bunzip2(data);
                 var header = System.Xml.Linq.XDocument.Parse(xml).Root;
                 string client = (string)header.Attribute("kundennr") + "_" + (string)header.Attribute("standort");
                 store(Path.Combine("cars", client), kind + "-" + DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".xml", xml);
-                return "ok: " + header.Elements().Count() + " Eintraege";
+                return "ok: " + header.Elements().Count() + " Einträge";
             }
             catch (Exception e)
             {
@@ -115,7 +115,7 @@ namespace DalneMex.Stubs
 
         string latest(string auth_key, string kundennr, string standort, Func<LantatecCarsData, IEnumerable<string>> dates)
         {
-            if (auth_key != config["carsAuthKey"]) return "error: auth_key ungueltig";
+            if (auth_key != config["carsAuthKey"]) return "error: auth_key ungültig";
             string dir = Path.Combine(folder, "cars", kundennr + "_" + standort);
             var serializer = new XmlSerializer(typeof(LantatecCarsData));
             var found = new List<DateTime>();
@@ -161,7 +161,7 @@ namespace DalneMex.Stubs
         public string import(string sessionId, string data)
         {
             string username;
-            if (sessionId == null || !tyrepricesSessions.TryGetValue(sessionId, out username)) return "ERROR: Sitzung ungueltig";
+            if (sessionId == null || !tyrepricesSessions.TryGetValue(sessionId, out username)) return "ERROR: Sitzung ungültig";
             store(Path.Combine("tyreprices", username), "import-" + DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".csv", data);
             return (lineCount(data) - 1).ToString();
         }

@@ -1006,6 +1006,7 @@ namespace DalneMex.Connect.Dms
 								extra.PosNr = (k++).ToString();
 								extra.AusstattungsCode = value;
 								hasExtra = true;
+								lastExtraAdded = false;
 							}
 							if (j % 6 == 2)
 							{
