@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.ServiceModel;
 using DalneMex.Connect.SeedsService;
 
@@ -51,11 +50,7 @@ namespace DalneMex.Connect.Service
                 foreach (string filename in files)
                 {
                     if (filename.Length == 0) continue;
-                    string data = File.ReadAllText(path + "\\" + filename + ".csv");
-                    if (clientSettings.seedsStripSpecialChars)
-                    {
-                        data = System.Text.RegularExpressions.Regex.Replace(data, @"[^\u000A\u000D\u0020-\u007E\u00A0-\u017F]", "");
-                    }
+                    string data = Seeds2.fetchFile(clientSettings, path, filename + ".csv");
                     string result = client.uploadFile(clientSettings.seedsUsername, clientSettings.seedsPassword, filename + "-" + DateTime.Now.ToString("yyyyMMdd-HHmm") + "-v" + version + ".csv", data);
                     report("(" + filename + ".csv) " + result, result.StartsWith("ERROR:") ? -1 : (100 / filerange) * x);
                     x += 1;

@@ -110,7 +110,7 @@ namespace DalneMex.Connect.Service
             }
         }
 
-        private string fetchFile(string path, string filename)
+        internal static string fetchFile(SettingsClient clientSettings, string path, string filename)
         {
             StreamReader sr = new StreamReader(path + @"\" + filename);
             string data;
@@ -211,7 +211,7 @@ namespace DalneMex.Connect.Service
                     }
                     else
                     {
-                        data = fetchFile(path, filename + ".csv");
+                        data = fetchFile(clientSettings, path, filename + ".csv");
                         client.Endpoint.Binding.CloseTimeout = new TimeSpan(0, clientSettings.parent.soapTimeout, 0);
                         client.Endpoint.Binding.SendTimeout = new TimeSpan(0, clientSettings.parent.soapTimeout, 0);
                         result = client.uploadFile(clientSettings.seedsUsername, clientSettings.seedsPassword, filename + "-" + System.DateTime.Now.ToString("yyyyMMdd-HHmm") + "-v" + version + ".csv", data);
