@@ -47,6 +47,46 @@ namespace DalneMex.Connect.Service
         }
 
         /// <summary>
+        /// The protocols for https connections: a setting's value ssl3, tls10, tls11 or tls12 takes that
+        /// one alone, none leaves them as they are, any other value takes TLS 1.0 to 1.2.
+        /// </summary>
+        public static void setSecurityProtocol(string securityProtocol)
+        {
+            if (securityProtocol == "none")
+            {
+                // nothing to change
+            }
+            else if (securityProtocol == "ssl3")
+            {
+                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3;
+            }
+            else if (securityProtocol == "tlsOnly")
+            {
+                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
+                System.Net.ServicePointManager.SecurityProtocol |= System.Net.SecurityProtocolType.Tls11;
+                System.Net.ServicePointManager.SecurityProtocol |= System.Net.SecurityProtocolType.Tls12;
+            }
+            else if (securityProtocol == "tls10")
+            {
+                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
+            }
+            else if (securityProtocol == "tls11")
+            {
+                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls11;
+            }
+            else if (securityProtocol == "tls12")
+            {
+                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
+            }
+            else
+            {
+                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
+                System.Net.ServicePointManager.SecurityProtocol |= System.Net.SecurityProtocolType.Tls11;
+                System.Net.ServicePointManager.SecurityProtocol |= System.Net.SecurityProtocolType.Tls12;
+            }
+        }
+
+        /// <summary>
         /// Proxy credentials, when the proxy needs them.
         /// </summary>
         public static void setCredentials<T>(ClientBase<T> client, Settings settings) where T : class

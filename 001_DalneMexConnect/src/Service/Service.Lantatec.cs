@@ -26,26 +26,7 @@ namespace DalneMex.Connect.Service
                 {
                     if (settings.lantatecServiceUrl.StartsWith("https://"))
                     {
-                        switch (settings.securityProtocol)
-                        {
-                            case "none":
-                                break;
-                            case "ssl3":
-                                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3;
-                                break;
-                            case "tls10":
-                                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
-                                break;
-                            case "tls11":
-                                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls11;
-                                break;
-                            case "tls12":
-                                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                                break;
-                            default:
-                                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
-                                break;
-                        }
+                        ServiceBinding.setSecurityProtocol(settings.securityProtocol);
                     }
                     clientObj = new LantatecPortTypeClient(ServiceBinding.create(settings, settings.lantatecServiceUrl), new EndpointAddress(settings.lantatecServiceUrl));
                     ServiceBinding.setCredentials(clientObj, settings);

@@ -30,41 +30,7 @@ namespace DalneMex.Connect.Service
                     {
                         binding.Security.Mode = BasicHttpSecurityMode.Transport;
                         
-                        if (clientSettings.seedsSecurityProtocol == "none")
-                        {
-                            // nothing to change
-                        }
-                        else if (clientSettings.seedsSecurityProtocol == "ssl3")
-                        {
-                            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3;
-                        }
-                        else if (clientSettings.seedsSecurityProtocol == "tlsOnly")
-                        {
-                            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
-                            System.Net.ServicePointManager.SecurityProtocol |= System.Net.SecurityProtocolType.Tls11;
-                            System.Net.ServicePointManager.SecurityProtocol |= System.Net.SecurityProtocolType.Tls12;
-                        }
-                        else if (clientSettings.seedsSecurityProtocol == "tls10")
-                        {
-                            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
-                        }
-                        else if (clientSettings.seedsSecurityProtocol == "tls11")
-                        {
-                            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls11;
-                        }
-                        else if (clientSettings.seedsSecurityProtocol == "tls12")
-                        {
-                            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                        }
-                        else
-                        {
-                            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
-                            System.Net.ServicePointManager.SecurityProtocol |= System.Net.SecurityProtocolType.Tls11;
-                            System.Net.ServicePointManager.SecurityProtocol |= System.Net.SecurityProtocolType.Tls12;
-                        }
-                        
-                        
-                        
+                        ServiceBinding.setSecurityProtocol(clientSettings.seedsSecurityProtocol);
                     }
                     if (clientSettings.parent.proxyStatus)
                     {
