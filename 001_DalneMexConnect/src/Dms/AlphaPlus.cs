@@ -427,9 +427,9 @@ namespace DalneMex.Connect.Dms
                     values = new List<object> { clientSettings.carsCompany };
                     odbcReader = createCommand(@"select b.AUFTRNR, b.KDNUM, b.FGNR, b.ANNEHMER, b.KM, b.BRUTTO, b.NETTO, b.RGNR, b.RGDAT, b.AUFTRDAT, b.KDNUM_RG, b.KENNZEICHEN
                         from RECHNUNGEN b where b.FIRMA = ?" + dateCondition("b.RGDAT", false, lowerDateJobs, values) + " order by b.AUFTRDAT desc", values).ExecuteReader();
-                    int maxJobs;
+                    int maxJobs, jobCount = 0;
                     int.TryParse(clientSettings.carsJobsMax, out maxJobs);
-                    while (odbcReader.Read() && (maxJobs <= 0 || carsData.jobs.Length < maxJobs))
+                    while (odbcReader.Read() && (maxJobs <= 0 || jobCount < maxJobs))
                     {
                         LantatecCarsDataJob job = new LantatecCarsDataJob();
                         string[] row = createCsvRow(odbcReader).Split(';');
@@ -446,10 +446,11 @@ namespace DalneMex.Connect.Dms
                         job.kunde_nr_rg = row[10];
                         job.kennzeichen = row[11];
                         carsData.addJob(job);
+                        jobCount++;
                         count++;
                     }
                     odbcReader.Close();
-                    report("Werkstattbesuche gespeichert: " + carsData.jobs.Length, 100);
+                    report("Werkstattbesuche gespeichert: " + jobCount, 100);
                 }
                 carsData.save();
 
