@@ -252,7 +252,6 @@ namespace DalneMex.Connect.Dms
 
                 string header = "BETRIEBSNR;FILIALNR;KDNR;FZGIDENT;KENNZEICHEN;MODELL;TYP;KMSTAND;ERSTZULASSUNG;HU;MODIFIED";
                 string query = "select k.FIRMA, k.FILIALE, k.KDNUM, k.FGNR, k.KENNZEICHEN, k.MODELL, k.TYP, k.KM, k.EZ, k.HU, k.GEAENDERT";
-                List<object> carValues = new List<object>();
                 if (clientSettings.seedsTransferMaintenanceDate)
                 {
                     // b is the invoice position, as the conditions of seedsMaintenanceSelection name it
@@ -260,8 +259,7 @@ namespace DalneMex.Connect.Dms
                     query += @", (select MAX(r.RGDAT) from RECHNUNGEN r inner join RGPOS b on b.FIRMA = r.FIRMA and b.RGNR = r.RGNR
                                   where r.FIRMA = k.FIRMA and r.FGNR = k.FGNR and (" + clientSettings.seedsMaintenanceSelection + "))";
                 }
-                carValues.AddRange(values);
-                count += writeCsv(tempPath, "Fahrzeuge.csv", header, query + " from FAHRZEUGE k" + where + " order by k.FGNR", carValues, report);
+                count += writeCsv(tempPath, "Fahrzeuge.csv", header, query + " from FAHRZEUGE k" + where + " order by k.FGNR", values, report);
 
                 if (clientSettings.seedsTransferJobs)
                 {
@@ -293,7 +291,7 @@ namespace DalneMex.Connect.Dms
                         "AUFTRAGSNR;RECHNUNGSNR;POSNR;TYP;ARTNR;ARTTEXT;ANZAHL;EINZELPREIS;GESAMTPREIS",
                         @"select b.AUFTRNR, p.RGNR, p.POSNR, CASE WHEN p.TNR <> '' THEN 'teile' ELSE 'lohn' END, CASE WHEN p.TNR <> '' THEN p.TNR ELSE p.AWNR END,
                                  p.TEXT, p.MENGE, p.EPREIS, p.GESAMT from RGPOS p inner join RECHNUNGEN b on b.FIRMA = p.FIRMA and b.RGNR = p.RGNR" + jobWhere +
-                        " order by p.RGNR, p.POSNR", new List<object>(jobValues), report);
+                        " order by p.RGNR, p.POSNR", jobValues, report);
                 }
                 disconnect();
                 return count > 0;
