@@ -32,8 +32,8 @@ namespace DalneMex.Tests
             string[] lorenz = customers[1].Split(';');
             Assert.Equal(new[] { "K", "A", "1001", "Herr", "Dr.", "Gerd", "Lorenz" }, lorenz.Take(7));
             Assert.Equal("1968-05-02", lorenz[17]);
-            // the manufacturer's consent wins while it has a letter flag ...
-            Assert.Equal(new[] { "J", "J", "J", "N", "N", "N", "1", "Hersteller" }, lorenz.Skip(25));
+            // the manufacturer's consent wins while it has a marketing consent, also without a letter flag ...
+            Assert.Equal(new[] { "J", "", "J", "N", "N", "N", "1", "Hersteller" }, lorenz.Skip(25));
             // ... else the latest consent of any kind
             Assert.Equal(new[] { "3", "Autohaus" }, customers[2].Split(';').Skip(31));
 

@@ -98,8 +98,8 @@ namespace DalneMex.Stubs
             // DB2: INT(x) and CHAR(x) on numbers are casts.
             sql = replaceCall(sql, "INT", inner => "CAST(" + inner + " AS SIGNED)");
             sql = replaceCall(sql, "CHAR", inner => "CAST(" + inner + " AS CHAR)");
-            // COUNT(*) is BIGINT in MariaDB, INTEGER where the readers' GetInt32 expects it.
-            sql = Regex.Replace(sql, @"\bCOUNT\(\*\)", "dalnemex.int32(COUNT(*))", RegexOptions.IgnoreCase);
+            // COUNT(*) and COUNT(DISTINCT x) are BIGINT in MariaDB, INTEGER where the readers' GetInt32 expects it.
+            sql = Regex.Replace(sql, @"\bCOUNT\((\*|DISTINCT [^()]*)\)", "dalnemex.int32(COUNT($1))", RegexOptions.IgnoreCase);
             // SUM of a REAL column is DOUBLE in MariaDB; the readers' GetFloat expects REAL.
             sql = replaceCall(sql, "sum", inner => "CAST(SUM(" + inner + ") AS FLOAT)");
             // T-SQL: [name] quoting, three-part names database.dbo.table (MariaDB: database.table)

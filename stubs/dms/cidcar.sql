@@ -15,7 +15,7 @@ INSERT INTO dba.Beruf_Fetch VALUES ('Arzt', '7');
 CREATE OR REPLACE TABLE dba.Branche_Fetch ("BranchenName" VARCHAR(60), "BranchenNr" VARCHAR(60));
 INSERT INTO dba.Branche_Fetch VALUES ('Bauwesen', '3');
 CREATE OR REPLACE TABLE dba.DatenschutzerklaerungFetch ("DSEAbgabedatum" DATE, "DSEMarketingeinverstaendnis" VARCHAR(60), "DSEKontaktBriefJN" VARCHAR(60), "DSEKontaktEmailJN" VARCHAR(60), "DSEKontaktSMSMMSJN" VARCHAR(60), "DSEKontaktTelefonJN" VARCHAR(60), "DSEKontaktFaxJN" VARCHAR(60), "DSENr" INT, "Herstellerbezeichnung" VARCHAR(60), "KdStammCode" VARCHAR(60), "KundenNr" INT, "Herstellercode" VARCHAR(60));
-INSERT INTO dba.DatenschutzerklaerungFetch VALUES (CURDATE() - INTERVAL 200 DAY, 'J', 'J', 'J', 'N', 'N', 'N', 1, 'Hersteller', 'A', 1001, '570');
+INSERT INTO dba.DatenschutzerklaerungFetch VALUES (CURDATE() - INTERVAL 200 DAY, 'J', '', 'J', 'N', 'N', 'N', 1, 'Hersteller', 'A', 1001, '570');
 INSERT INTO dba.DatenschutzerklaerungFetch VALUES (CURDATE() - INTERVAL 20 DAY, 'N', 'N', 'N', 'N', 'J', 'N', 2, 'Autohaus', 'A', 1001, '100');
 INSERT INTO dba.DatenschutzerklaerungFetch VALUES (CURDATE() - INTERVAL 10 DAY, 'J', 'J', 'N', 'N', 'N', 'N', 3, 'Autohaus', 'A', 1002, '100');
 CREATE OR REPLACE TABLE dba.Fzg_Fetch ("aktBesKdnr" VARCHAR(60), "aktKz" VARCHAR(60), "FahrgNr" VARCHAR(60), "Fzgnr" VARCHAR(60), "Modellcode" VARCHAR(60), "Modellbezeichnung" VARCHAR(60), "ModellgrpCode" VARCHAR(60), "Zuldat" DATE, "lKMSt" INT, "nHU" DATE, "FZGGarantie" DATE, "FZGZusatzGarantie" DATE, "nInsp" DATE, "Firmencode" VARCHAR(60), "Reifh" VARCHAR(60), "ChAnlageDatum" DATE, "ChAenderungsDatum" DATE, "LoeschKz" VARCHAR(60), "MotNr" VARCHAR(60), "FzgBez3" VARCHAR(60), "FzgCode3" VARCHAR(60), "FzgCode1" VARCHAR(60));

@@ -188,13 +188,13 @@ namespace DalneMex.Connect.Dms
                     OdbcDataReader odbcReader = odbcCommand.ExecuteReader();
                     odbcReader.Read();
                     int rowCount = odbcReader.GetInt32(0);
+                    odbcReader.Close();
 
                     
-                    // rowStep is the number of rows per progress point, for about 70 points
-                    // between 20 and 90. With fewer than 70 rows, rowStep is 0, the check below is
-                    // true for every row, and each row advances one point. For example, 7000 rows
-                    // give rowStep 100 and at most about 71 increments.
-                    int rowStep = rowCount / 70;
+                    // rowStep is the number of rows per progress point, for at most 70 points
+                    // between 20 and 90. With fewer than 70 rows, rowStep is below 1 and each row
+                    // advances one point. For example, 7000 rows give rowStep 100.
+                    double rowStep = rowCount / 70.0;
                     report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
                     odbcCommand = new OdbcCommand(getInventorySqlQuery(false), odbcConnection);
                     odbcReader = odbcCommand.ExecuteReader();
@@ -617,7 +617,8 @@ namespace DalneMex.Connect.Dms
 
                 OdbcCommand odbcCommand;
                 OdbcDataReader odbcReader;
-                int rowCount, rowStep, progress, progressCount;
+                int rowCount, progress, progressCount;
+                double rowStep;
                 string row;
 
                 int customersCount = 0;
@@ -638,9 +639,10 @@ namespace DalneMex.Connect.Dms
                     odbcReader = odbcCommand.ExecuteReader();
                     odbcReader.Read();
                     rowCount = odbcReader.GetInt32(0);
+                    odbcReader.Close();
                     // The same scheme with 80 points between 20 and 100. With 8000 rows, rowStep
-                    // is 100. With fewer than 80 rows, each row advances by one.
-                    rowStep = rowCount / 80;
+                    // is 100.
+                    rowStep = rowCount / 80.0;
                     report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
                     odbcCommand = new OdbcCommand(getLantatecSeedsSqlQuery("customers", false, null, report), odbcConnection);
                     odbcReader = odbcCommand.ExecuteReader();
@@ -694,7 +696,8 @@ namespace DalneMex.Connect.Dms
                     odbcReader = odbcCommand.ExecuteReader();
                     odbcReader.Read();
                     rowCount = odbcReader.GetInt32(0);
-                    rowStep = rowCount / 80;
+                    odbcReader.Close();
+                    rowStep = rowCount / 80.0;
                     report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
                     odbcCommand = new OdbcCommand(getLantatecSeedsSqlQuery("cars", false, null, report), odbcConnection);
                     odbcReader = odbcCommand.ExecuteReader();
@@ -757,7 +760,8 @@ namespace DalneMex.Connect.Dms
                         odbcReader = odbcCommand.ExecuteReader();
                         odbcReader.Read();
                         rowCount = odbcReader.GetInt32(0);
-                        rowStep = rowCount / 80;
+                        odbcReader.Close();
+                        rowStep = rowCount / 80.0;
                         report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
                         odbcCommand = new OdbcCommand(getLantatecSeedsSqlQuery("invoices", false, jdlb, report), odbcConnection);
                         odbcReader = odbcCommand.ExecuteReader();
@@ -798,7 +802,8 @@ namespace DalneMex.Connect.Dms
                         odbcReader = odbcCommand.ExecuteReader();
                         odbcReader.Read();
                         rowCount = odbcReader.GetInt32(0);
-                        rowStep = rowCount / 80;
+                        odbcReader.Close();
+                        rowStep = rowCount / 80.0;
                         report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
                         odbcCommand = new OdbcCommand(getLantatecSeedsSqlQuery("invoicesPositions", false, jdlb, report), odbcConnection);
                         odbcReader = odbcCommand.ExecuteReader();
@@ -1045,7 +1050,8 @@ namespace DalneMex.Connect.Dms
                     query = "select ";
                     if (countOnly)
                     {
-                        query += "COUNT(*) ";
+                        // allCarOffers counts vehicles, as its data query returns one row each.
+                        query += type == "allCarOffers" ? "COUNT(DISTINCT RPDGREP.DGKMCD) " : "COUNT(*) ";
                     }
                     else
                     {
@@ -1165,7 +1171,7 @@ namespace DalneMex.Connect.Dms
                     // allCarOffers groups by commission number, so each vehicle comes back as one
                     // row. Full offers keep one row per equipment line in commission order for the
                     // grouping in the row mapping.
-                    if (type == "allCarOffers")
+                    if (type == "allCarOffers" && !countOnly)
                     {
                         query += "group by RPDGREP.DGKMCD ";
                     }
@@ -1659,7 +1665,8 @@ namespace DalneMex.Connect.Dms
 
                 OdbcCommand odbcCommand;
                 OdbcDataReader odbcReader;
-                int rowCount, rowStep, progress, progressCount;
+                int rowCount, progress, progressCount;
+                double rowStep;
 
                 bool doCustomerSort = false;
                 bool doCarSort = false;
@@ -1755,7 +1762,8 @@ namespace DalneMex.Connect.Dms
                 odbcReader = odbcCommand.ExecuteReader();
                 odbcReader.Read();
                 rowCount = odbcReader.GetInt32(0);
-                rowStep = rowCount / 80;
+                odbcReader.Close();
+                rowStep = rowCount / 80.0;
                 report("Kundendaten werden abgerufen...", 20);
 
                 if (doCustomerSort)
@@ -1781,6 +1789,7 @@ namespace DalneMex.Connect.Dms
                         report("", progress + 20);
                     }
                 }
+                odbcReader.Close();
                 report("Kundendaten gespeichert: " + customerCount, 100);
 
                 if (doCarSort)
@@ -1794,7 +1803,8 @@ namespace DalneMex.Connect.Dms
                 odbcReader = odbcCommand.ExecuteReader();
                 odbcReader.Read();
                 rowCount = odbcReader.GetInt32(0);
-                rowStep = rowCount / 80;
+                odbcReader.Close();
+                rowStep = rowCount / 80.0;
                 report("Fahrzeugdaten werden abgerufen...", 10);
                 if (doCarSort)
                 {
@@ -1819,6 +1829,7 @@ namespace DalneMex.Connect.Dms
                     }
 
                 }
+                odbcReader.Close();
                 report("Fahrzeugdaten gespeichert: " + carsCount, 100);
 
                 // Jobs are exported only in a full run.
@@ -1835,7 +1846,8 @@ namespace DalneMex.Connect.Dms
                     odbcReader = odbcCommand.ExecuteReader();
                     odbcReader.Read();
                     rowCount = odbcReader.GetInt32(0);
-                    rowStep = rowCount / 80;
+                    odbcReader.Close();
+                    rowStep = rowCount / 80.0;
                     report("Werkstattbesuche werden abgerufen...", 20);
                     if (doJobSort)
                     {
@@ -1864,6 +1876,7 @@ namespace DalneMex.Connect.Dms
                             report("", progress + 20);
                         }
                     }
+                    odbcReader.Close();
                     report("Werkstattbesuche gespeichert: " + jobsCount, 100);
                 }
 
@@ -1873,7 +1886,8 @@ namespace DalneMex.Connect.Dms
                     odbcReader = odbcCommand.ExecuteReader();
                     odbcReader.Read();
                     rowCount = odbcReader.GetInt32(0);
-                    rowStep = rowCount / 80;
+                    odbcReader.Close();
+                    rowStep = rowCount / 80.0;
                     report("Bestandsfahrzeuge werden abgerufen...", 10);
                     odbcCommand = new OdbcCommand(getLantatecCarsSqlQuery("carOffers", false, deltaExport, null), odbcConnection);
                     if (clientSettings.parent.debug)
@@ -1900,6 +1914,7 @@ namespace DalneMex.Connect.Dms
                             report("", progress + 20);
                         }
                     }
+                    odbcReader.Close();
                     report("Bestandsfahrzeuge gespeichert: " + carOffersCount, 100);
 
                     // Aktualitätsprüfung
@@ -1909,7 +1924,8 @@ namespace DalneMex.Connect.Dms
                         odbcReader = odbcCommand.ExecuteReader();
                         odbcReader.Read();
                         rowCount = odbcReader.GetInt32(0);
-                        rowStep = rowCount / 80;
+                        odbcReader.Close();
+                        rowStep = rowCount / 80.0;
                         report("Alle Bestandsfahrzeuge werden für Aktualitätsprüfung abgerufen...", 10);
                         odbcCommand = new OdbcCommand(getLantatecCarsSqlQuery("allCarOffers", false, deltaExport, null), odbcConnection);
                         if (clientSettings.parent.debug)
@@ -1932,6 +1948,7 @@ namespace DalneMex.Connect.Dms
                                 report("", progress + 20);
                             }
                         }
+                        odbcReader.Close();
                         report("Datensätze gefunden: " + carOffersAllCount, 100);
                         carsDataAllCaroffers.save();
 
@@ -1939,7 +1956,8 @@ namespace DalneMex.Connect.Dms
                         odbcReader = odbcCommand.ExecuteReader();
                         odbcReader.Read();
                         rowCount = odbcReader.GetInt32(0);
-                        rowStep = rowCount / 80;
+                        odbcReader.Close();
+                        rowStep = rowCount / 80.0;
                         report("Manuelle Rechnungen für Bestandsfahrzeuge werden abgerufen...", 20);
                         odbcCommand = new OdbcCommand(getLantatecCarsSqlQuery("offersJobs", false, false, null), odbcConnection);
                         odbcReader = odbcCommand.ExecuteReader();
@@ -1960,6 +1978,7 @@ namespace DalneMex.Connect.Dms
                                 report("", progress + 20);
                             }
                         }
+                        odbcReader.Close();
                         report("Manuelle Rechnungen gespeichert: " + carOffersJobsCount, 100);
                     }
                 }
@@ -1983,6 +2002,7 @@ namespace DalneMex.Connect.Dms
                         progressCount++;
                         prepareLantatecCarsDataRow("allCustomers", odbcReader, report);
                     }
+                    odbcReader.Close();
                     report("Datensätze gefunden: " + progressCount, 100);
                     carsDataAllCustomers.save();
                 }

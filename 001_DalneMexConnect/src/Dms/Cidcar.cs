@@ -312,11 +312,11 @@ namespace DalneMex.Connect.Dms
                                 getDate(reader, 20) + ";" +
                                 getDate(reader, 21) + ";" +
                                 getString(reader, 22).Replace(";", "").Trim() + ";";
-                    // Column 25 is ds.DSEMarketingeinverstaendnis from the manufacturer-filtered
+                    // Column 24 is ds.DSEMarketingeinverstaendnis from the manufacturer-filtered
                     // join; a non-empty value means that declaration exists, so its columns 23–31
                     // are used, otherwise the latest declaration by DSENr (columns 32–40) fills
                     // the same nine output fields.
-                    if (getString(reader, 25).Replace(";", "").Trim().Length > 0)
+                    if (getString(reader, 24).Replace(";", "").Trim().Length > 0)
                     {
                         s += getDate(reader, 23) + ";" +
                              getString(reader, 24).Replace(";", "").Trim() + ";" +
@@ -452,12 +452,11 @@ namespace DalneMex.Connect.Dms
                     // here.
                     dataReader.Read();
                     int rows = dataReader.GetInt32(0);
-                    // Integer division: 8000 rows give 80, so one progress step per 80 rows, 80
-                    // steps on top of the 20 already reported.
-                    int total = rows / 80; // in Abschritten von 80% ausgeben
+                    dataReader.Close();
+                    // 8000 rows give 100, so one progress step per 100 rows, 80 steps on top of
+                    // the 20 already reported.
+                    double total = rows / 80.0; // in Abschritten von 80% ausgeben
                     report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
-                    // Reassigning dataReader leaves the count reader open; the ODBC driver must
-                    // allow a second command while it is not closed.
                     command = new OdbcCommand(getLantatecSeedsSqlQuery("customers", false, null, report), odbcConnection);
                     dataReader = command.ExecuteReader();
                     string row = "";
@@ -473,14 +472,14 @@ namespace DalneMex.Connect.Dms
                         customers++;
 
                         // total is rows/80, so progress rises by one per total rows from 20
-                        // towards 100; with fewer than 80 rows total is 0 and every row reports a
-                        // step, so the percentage can pass 100.
+                        // towards 100 and stops there.
                         if ((step * total) < counter)
                         {
                             step++;
                             report("", step + 20);
                         }
                     }
+                    dataReader.Close();
                 }
                 report("Daten gespeichert: " + customers + " in " + filenameCustomers, 100);
 
@@ -507,7 +506,8 @@ namespace DalneMex.Connect.Dms
                     OdbcDataReader dataReader = command.ExecuteReader();
                     dataReader.Read();
                     int rows = dataReader.GetInt32(0);
-                    int total = rows / 80; // in Abschritten von 80% ausgeben
+                    dataReader.Close();
+                    double total = rows / 80.0; // in Abschritten von 80% ausgeben
                     report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
                     command = new OdbcCommand(getLantatecSeedsSqlQuery("cars", false, null, report), odbcConnection);
                     dataReader = command.ExecuteReader();
@@ -526,6 +526,7 @@ namespace DalneMex.Connect.Dms
                             report("", step + 20);
                         }
                     }
+                    dataReader.Close();
                 }
                 report("Daten gespeichert: " + cars + " in " + filenameCars, 100);
 
@@ -561,7 +562,8 @@ namespace DalneMex.Connect.Dms
                         OdbcDataReader dataReader = command.ExecuteReader();
                         dataReader.Read();
                         int rows = dataReader.GetInt32(0);
-                        int total = rows / 80; // in Abschritten von 80% ausgeben
+                        dataReader.Close();
+                        double total = rows / 80.0; // in Abschritten von 80% ausgeben
                         report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt",20);
                         command = new OdbcCommand(getLantatecSeedsSqlQuery("invoices", false, jobDateLb, report), odbcConnection);
                         dataReader = command.ExecuteReader();
@@ -582,6 +584,7 @@ namespace DalneMex.Connect.Dms
                                 report("", step + 20);
                             }
                         }
+                        dataReader.Close();
                     }
 
                     report("Daten gespeichert: " + invoices + " in " + filenameInvoices, 100);

@@ -429,11 +429,12 @@ namespace DalneMex.Connect.Dms
 
 						reader.Read();
 						int max = reader.GetInt32(0);
+						reader.Close();
 						// Progress granularity: the row count is split into 80 steps, mapped onto
 						// percentages 21 to 100. For 8000 rows the step is 100, and reports fire
 						// at rows 1, 101, 201 and so on, up to 100 percent at row 8000. With fewer
-						// than 80 rows the step is 0, so every row triggers a report.
-						int eventNode = max = max / 80;
+						// than 80 rows the step is below 1, so every row triggers a report.
+						double eventNode = max / 80.0;
 
 						report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
 
@@ -470,6 +471,7 @@ namespace DalneMex.Connect.Dms
 								report("", e + 20);
 							}
 						} // while
+						reader.Close();
 
 					}
 					finally
@@ -502,8 +504,9 @@ namespace DalneMex.Connect.Dms
 
 						reader.Read();
 						int max = reader.GetInt32(0);
+						reader.Close();
 						// Same 80-step progress scaling as the customer export.
-						int eventNode = max = max / 80;
+						double eventNode = max / 80.0;
 
 						report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
 
@@ -534,6 +537,7 @@ namespace DalneMex.Connect.Dms
 								report("", e + 20);
 							}
 						} // while
+						reader.Close();
 
 					}
 					finally
@@ -563,8 +567,9 @@ namespace DalneMex.Connect.Dms
 
 						reader.Read();
 						int max = reader.GetInt32(0);
+						reader.Close();
 						// Same 80-step progress scaling as the customer export.
-						int eventNode = max = max / 80;
+						double eventNode = max / 80.0;
 
 						report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
 
@@ -595,6 +600,7 @@ namespace DalneMex.Connect.Dms
 								report("", e + 20);
 							}
 						} // while
+						reader.Close();
 
 					}
 					finally
@@ -1071,7 +1077,8 @@ namespace DalneMex.Connect.Dms
 
 				OdbcCommand command;
 				OdbcDataReader reader;
-				int max, stepSize;
+				int max;
+				double stepSize;
 				int eventNode = 0;
 
 				// The save path is static and set before the XML object is built, so it applies to
@@ -1101,9 +1108,10 @@ namespace DalneMex.Connect.Dms
 				reader = command.ExecuteReader();
 				reader.Read();
 				max = reader.GetInt32(0);
+				reader.Close();
 				// Progress uses the same 80-step scaling. Because the count covers the whole view,
 				// progress can stop below 100 before the final report.
-				stepSize = max = max / 80;
+				stepSize = max / 80.0;
 
 				report("Bestandsfahrzeuge werden abgerufen...", 10);
 
@@ -1131,6 +1139,7 @@ namespace DalneMex.Connect.Dms
 						report("", eventNode + 20);
 					}
 				}
+				reader.Close();
 
 				report("Bestandsfahrzeuge gespeichert: " + countCarOffers.ToString(), 100);
 

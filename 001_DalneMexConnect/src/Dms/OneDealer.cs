@@ -280,8 +280,9 @@ namespace DalneMex.Connect.Dms
 						OdbcDataReader reader = command.ExecuteReader();
 						reader.Read();
 						int lcount = reader.GetInt32(0);
-						int interval;
-						interval = lcount / 80; // 20 - 100% of progress is left
+						reader.Close();
+						double interval;
+						interval = lcount / 80.0; // 20 - 100% of progress is left
 
 						report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
 
@@ -310,6 +311,7 @@ namespace DalneMex.Connect.Dms
 								report("", steps + 20);
 							}
 						}
+						reader.Close();
 					}
 					finally
 					{
@@ -332,8 +334,9 @@ namespace DalneMex.Connect.Dms
 						OdbcDataReader reader = command.ExecuteReader();
 						reader.Read();
 						int lcount = reader.GetInt32(0);
-						int interval;
-						interval = lcount / 80; // 20 - 100% of progress is left
+						reader.Close();
+						double interval;
+						interval = lcount / 80.0; // 20 - 100% of progress is left
 
 						report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
 
@@ -362,6 +365,7 @@ namespace DalneMex.Connect.Dms
 								report("", steps + 20);
 							}
 						}
+						reader.Close();
 					}
 					finally
 					{
@@ -380,12 +384,13 @@ namespace DalneMex.Connect.Dms
 					StreamWriter infoFile = new StreamWriter(tempPath + "\\" + vehicleorderFile, false);
 					try
 					{
-						OdbcCommand command = new OdbcCommand(getLantatecSeedsSqlQuery("cars", true, null, report), odbcConnection);
+						OdbcCommand command = new OdbcCommand(getLantatecSeedsSqlQuery("vehicleorders", true, null, report), odbcConnection);
 						OdbcDataReader reader = command.ExecuteReader();
 						reader.Read();
 						int lcount = reader.GetInt32(0);
-						int interval;
-						interval = lcount / 80; // 20 - 100% of progress is left
+						reader.Close();
+						double interval;
+						interval = lcount / 80.0; // 20 - 100% of progress is left
 
 						report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
 
@@ -414,6 +419,7 @@ namespace DalneMex.Connect.Dms
 								report("", steps + 20);
 							}
 						}
+						reader.Close();
 					}
 					finally
 					{
