@@ -39,6 +39,20 @@ namespace DalneMex.Tests
             empty.save();
             Assert.Equal(1, empty.fileCount);
             Assert.Empty(read(Path.Combine(dir, "semagcars1.xml")).customers);
+
+            // A bare file name is saved in the working directory.
+            string workingDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                LantatecCarsDataAllCustomers.savePath = "semagcars_all.xml";
+                new LantatecCarsDataAllCustomers { kundennr = "K1" }.save();
+                Assert.Equal("K1", LantatecCarsDataAllCustomers.loadStrict(Path.Combine(dir, "semagcars_all.xml")).kundennr);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = workingDirectory;
+            }
             Directory.Delete(dir, true);
         }
 

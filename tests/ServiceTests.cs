@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using DalneMex.Connect;
 using DalneMex.Connect.Service;
 using Xunit;
@@ -69,10 +73,58 @@ namespace DalneMex.Tests
             client.seedsSftpFingerprint = "ssh-ed25519 256 00:11:22:33:44:55:66:77:88:99:aa:bb:cc:dd:ee:ff";
             Assert.False(new Seeds2(client).uploadFiles(dir, new Reports().report, "9.9"));
             client.seedsSftpFingerprint = File.ReadAllText(stored("sftp-fingerprint")).Trim();
+            // through an HTTP proxy on its own port; the session ends with the upload
+            using (var proxy = new ConnectProxy())
+            {
+                client.parent.proxyStatus = true;
+                client.parent.proxyServer = "127.0.0.1";
+                client.parent.proxyPort = proxy.port;
+                Assert.True(new Seeds2(client).uploadFiles(dir, new Reports().report, "9.9"));
+                Assert.True(proxy.closed.Wait(5000));
+                client.parent.proxyStatus = false;
+            }
             client.seedsPassword = "falsch";
             reports = new Reports();
             Assert.False(new Seeds2(client).uploadFiles(dir, reports.report, "9.9"));
             Assert.Single(reports.errors);
+        }
+
+        /// <summary>
+        /// An HTTP proxy for one CONNECT tunnel; closed is set when the client ends it.
+        /// </summary>
+        sealed class ConnectProxy : IDisposable
+        {
+            readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            public readonly ManualResetEventSlim closed = new ManualResetEventSlim();
+            public int port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+            public ConnectProxy()
+            {
+                listener.Start();
+                listener.AcceptTcpClientAsync().ContinueWith(accepted => tunnel(accepted.Result));
+            }
+
+            void tunnel(TcpClient client)
+            {
+                NetworkStream stream = client.GetStream();
+                string request = "";
+                for (int b; !request.EndsWith("\r\n\r\n") && (b = stream.ReadByte()) >= 0;)
+                    request += (char)b;
+                string[] target = request.Split(' ')[1].Split(':');
+                TcpClient server = new TcpClient(target[0], int.Parse(target[1]));
+                byte[] established = Encoding.ASCII.GetBytes("HTTP/1.0 200 Connection established\r\n\r\n");
+                stream.Write(established, 0, established.Length);
+                server.GetStream().CopyToAsync(stream);
+                try { stream.CopyTo(server.GetStream()); } catch (IOException) { }
+                server.Close();
+                client.Close();
+                closed.Set();
+            }
+
+            public void Dispose()
+            {
+                listener.Stop();
+            }
         }
 
         [Fact]

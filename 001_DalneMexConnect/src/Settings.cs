@@ -623,9 +623,11 @@ namespace DalneMex.Connect
                     this.proxyPassword = value;
                     break;
                 case "soapTimeout":
-                    // Unlike proxyPort, a failed parse writes 0 into soapTimeout, because TryParse
-                    // always assigns its out argument.
-                    int.TryParse(value, out this.soapTimeout);
+                    // Non-numeric input leaves the previous timeout unchanged.
+                    int timeout;
+                    if (int.TryParse(value, out timeout)) {
+                        this.soapTimeout = timeout;
+                    }
                     break;
             }
         }
@@ -932,12 +934,10 @@ namespace DalneMex.Connect
         public static Settings loadStrict()
         {
             var serializer = new XmlSerializer(typeof(Settings));
-            // If Deserialize throws, Close is not reached and the file stays open until the reader
-            // is collected.
-            TextReader textReader = new StreamReader(Settings.savePath);
-            var settings = (Settings)serializer.Deserialize(textReader);
-            textReader.Close();
-            return settings;
+            using (TextReader textReader = new StreamReader(Settings.savePath)) {
+                var settings = (Settings)serializer.Deserialize(textReader);
+                return settings;
+            }
         }
 
         public void save()

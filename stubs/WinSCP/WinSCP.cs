@@ -61,8 +61,9 @@ namespace WinSCP
                 string[] hostAndPort = proxyHost.Split(':');
                 sessionOptions.rawSettings.TryGetValue("ProxyUsername", out string proxyUser);
                 sessionOptions.rawSettings.TryGetValue("ProxyPassword", out string proxyPassword);
+                int proxyPort = sessionOptions.rawSettings.TryGetValue("ProxyPort", out string port) ? int.Parse(port) : hostAndPort.Length > 1 ? int.Parse(hostAndPort[1]) : 80;
                 connectionInfo = new ConnectionInfo(sessionOptions.HostName, sessionOptions.PortNumber, sessionOptions.UserName, ProxyTypes.Http,
-                    hostAndPort[0], hostAndPort.Length > 1 ? int.Parse(hostAndPort[1]) : 80, proxyUser, proxyPassword, password);
+                    hostAndPort[0], proxyPort, proxyUser, proxyPassword, password);
             }
             else
             {

@@ -165,23 +165,20 @@ namespace DalneMex
 			public static LantatecCarsDataAllCaroffers loadStrict()
 			{
 				XmlSerializer reader = new XmlSerializer (typeof(LantatecCarsDataAllCaroffers));
-				// If Deserialize throws, Close below is not reached and the reader stays open
-				// until it is collected.
-				TextReader fileReader = new StreamReader (savePath);
-				LantatecCarsDataAllCaroffers lantatecCarsData = (LantatecCarsDataAllCaroffers)reader.Deserialize (fileReader);
-				fileReader.Close ();
-				return lantatecCarsData;
+				using (TextReader fileReader = new StreamReader (savePath)) {
+					LantatecCarsDataAllCaroffers lantatecCarsData = (LantatecCarsDataAllCaroffers)reader.Deserialize (fileReader);
+					return lantatecCarsData;
+				}
 			}
 
 			public void save()
 			{
 				XmlSerializer writer = new XmlSerializer (typeof(LantatecCarsDataAllCaroffers));
 				// The path is reassembled from directory, file name and extension, which gives the
-				// same file as savePath. StreamWriter overwrites it, and savePath must contain a
-				// directory part for the concatenation to work.
-				TextWriter textWriter = new StreamWriter(Path.GetDirectoryName(savePath)+Path.DirectorySeparatorChar+Path.GetFileNameWithoutExtension(savePath)+Path.GetExtension(savePath));
-				writer.Serialize(textWriter, this);
-				textWriter.Close();
+				// same file as savePath. StreamWriter overwrites it.
+				using (TextWriter textWriter = new StreamWriter(Path.Combine(Path.GetDirectoryName(savePath), Path.GetFileNameWithoutExtension(savePath)+Path.GetExtension(savePath)))) {
+					writer.Serialize(textWriter, this);
+				}
 			}
 		}
 
@@ -329,10 +326,10 @@ namespace DalneMex
 			public static LantatecCarsDataAllCustomers loadStrict()
 			{
 				XmlSerializer reader = new XmlSerializer (typeof(LantatecCarsDataAllCustomers));
-				TextReader fileReader = new StreamReader (savePath);
-				LantatecCarsDataAllCustomers lantatecCarsData = (LantatecCarsDataAllCustomers)reader.Deserialize (fileReader);
-				fileReader.Close ();
-				return lantatecCarsData;
+				using (TextReader fileReader = new StreamReader (savePath)) {
+					LantatecCarsDataAllCustomers lantatecCarsData = (LantatecCarsDataAllCustomers)reader.Deserialize (fileReader);
+					return lantatecCarsData;
+				}
 			}
 
 			public void save()
@@ -340,9 +337,9 @@ namespace DalneMex
 				XmlSerializer writer = new XmlSerializer (typeof(LantatecCarsDataAllCustomers));
 				// Overwrites the file at the shared static savePath; the last path passed to load
 				// or loadStrict decides which file is written.
-				TextWriter textWriter = new StreamWriter(Path.GetDirectoryName(savePath)+Path.DirectorySeparatorChar+Path.GetFileNameWithoutExtension(savePath)+Path.GetExtension(savePath));
-				writer.Serialize(textWriter, this);
-				textWriter.Close();
+				using (TextWriter textWriter = new StreamWriter(Path.Combine(Path.GetDirectoryName(savePath), Path.GetFileNameWithoutExtension(savePath)+Path.GetExtension(savePath)))) {
+					writer.Serialize(textWriter, this);
+				}
 			}
 		}
 

@@ -120,7 +120,7 @@ namespace DalneMex
 					part.lantatecCarsVersion = lantatecCarsVersion;
 					part.entriesList = entriesList.Skip (fileCount * max).Take (max).ToList ();
 					fileCount++;
-					TextWriter textWriter = new StreamWriter(Path.GetDirectoryName(savePath)+Path.DirectorySeparatorChar+Path.GetFileNameWithoutExtension(savePath)+fileCount.ToString ()+Path.GetExtension(savePath));
+					TextWriter textWriter = new StreamWriter(Path.Combine(Path.GetDirectoryName(savePath), Path.GetFileNameWithoutExtension(savePath)+fileCount.ToString ()+Path.GetExtension(savePath)));
 					writer.Serialize(textWriter, part);
 					textWriter.Close();
 				} while (fileCount * max < entriesList.Count);

@@ -27,9 +27,12 @@ namespace DalneMex.Connect.Service
         {
             get
             {
-                if (clientObj == null)
+                // A call that failed with a communication error leaves the channel faulted; the
+                // next call gets a new client.
+                if (clientObj == null || clientObj.State == CommunicationState.Faulted)
                 {
                     BasicHttpBinding binding = new BasicHttpBinding();
+                    binding.CloseTimeout = binding.SendTimeout = binding.ReceiveTimeout = binding.OpenTimeout = new TimeSpan(0, clientSettings.parent.soapTimeout, 0);
                     if (clientSettings.carsUrl.StartsWith("https://"))
                     {
                         binding.Security.Mode = BasicHttpSecurityMode.Transport;
@@ -74,13 +77,14 @@ namespace DalneMex.Connect.Service
         private string fetchFile(string file)
         {
             // Bzip2
-            Process proc = Process.Start(path + @"\bzip2\bzip2.exe", @"-f """ + file + @"""");
-            proc.WaitForExit();
+            using (Process proc = Process.Start(path + @"\bzip2\bzip2.exe", @"-f """ + file + @""""))
+                proc.WaitForExit();
             // Inhalt in einen String packen
-            BinaryReader reader = new BinaryReader(File.Open(file + ".bz2", FileMode.Open));
-            byte[] data = reader.ReadBytes((int)reader.BaseStream.Length);
-            reader.Close();
-            return Convert.ToBase64String(data);
+            using (BinaryReader reader = new BinaryReader(File.Open(file + ".bz2", FileMode.Open)))
+            {
+                byte[] data = reader.ReadBytes((int)reader.BaseStream.Length);
+                return Convert.ToBase64String(data);
+            }
         }
 
         public delegate void reportingDelegate(string message, int percentage);
@@ -94,10 +98,11 @@ namespace DalneMex.Connect.Service
                 string result;
                 string fname;
                 int retrycnt = 0;
+                bool uploaded = true;
 
                 for (int x = 1; x <= fileCount;)
                 {
-                    fname = System.IO.Path.GetDirectoryName(file) + System.IO.Path.DirectorySeparatorChar + System.IO.Path.GetFileNameWithoutExtension(file) + x.ToString() + System.IO.Path.GetExtension(file);
+                    fname = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), System.IO.Path.GetFileNameWithoutExtension(file) + x.ToString() + System.IO.Path.GetExtension(file));
                     report("Datei " + x.ToString() + " von " + fileCount.ToString() + ":", (100/fileCount) * x);
                     data = fetchFile(fname);
                     client.Endpoint.Binding.CloseTimeout = new TimeSpan(0, clientSettings.parent.soapTimeout, 0);
@@ -155,13 +160,16 @@ namespace DalneMex.Connect.Service
                         retrycnt = 0;
                     }
                     if (!result.Contains("ok"))
+                    {
                         report("LANTATEC-cars-Server: Fehler:" + result, -1);
+                        uploaded = false;
+                    }
                     else
                         report("An LANTATEC-cars-Server übertragen.", (100 / fileCount) * x);
                     x += 1;
                 }
                 report("Übertragungen abgeschlossen.", 100);
-                return true;
+                return uploaded;
             }
             catch (Exception e)
             {
@@ -231,7 +239,7 @@ namespace DalneMex.Connect.Service
                     report("LANTATEC-cars-Server: Fehler:" + result, -1);
                 else
                     report("An LANTATEC-cars-Server übertragen.", 100);
-                return true;
+                return result.Contains("ok");
             }
             catch (Exception e)
             {
@@ -301,7 +309,7 @@ namespace DalneMex.Connect.Service
                     report("LANTATEC-cars-Server: Fehler:" + result, -1);
                 else
                     report("An LANTATEC-cars-Server übertragen.", 100);
-                return true;
+                return result.Contains("ok");
             }
             catch (Exception e)
             {

@@ -96,10 +96,9 @@ namespace DalneMex.Connect.Service
 
         public bool uploadFiles(string path, reportingDelegate report, string version)
         {
+            WinSCP.Session session = new Session();
             try
             {
-                WinSCP.Session session = new Session();
-
                 if (clientSettings.seedsSftpEnabled)
                 {
                     WinSCP.SessionOptions sessionOptions = new SessionOptions();
@@ -115,6 +114,11 @@ namespace DalneMex.Connect.Service
                         sessionOptions.AddRawSettings("ProxyMethod", "3");
                         // Server
                         sessionOptions.AddRawSettings("ProxyHost", clientSettings.parent.proxyServer);
+                        // Port
+                        if (clientSettings.parent.proxyPort > 0)
+                        {
+                            sessionOptions.AddRawSettings("ProxyPort", clientSettings.parent.proxyPort.ToString());
+                        }
                         // Username
                         if (clientSettings.parent.proxyUsername.Length > 0)
                         {
@@ -198,6 +202,10 @@ namespace DalneMex.Connect.Service
                 else
                     report(e.Message + " (" + e.TargetSite + ", " + e.GetType() + ")\r\n" + e.InnerException, -1);
                 return false;
+            }
+            finally
+            {
+                session.Dispose();
             }
         }
 
