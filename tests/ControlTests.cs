@@ -84,13 +84,16 @@ namespace DalneMex.Tests
             find<ComboBox>(form, "carsDeltaExport").SelectedValue = 60;
             leave(form, "comboBox_Changed", "carsDeltaExport");
 
-            // add a client, then remove the first one
+            // add two clients, then remove the first and the third
+            select(form, "clients");
+            call(form, "button_Clicked", (object)find<Button>(form, "addClient"), EventArgs.Empty);
             select(form, "clients");
             call(form, "button_Clicked", (object)find<Button>(form, "addClient"), EventArgs.Empty);
             select(form, "clients");
             ListView list = find<ListView>(form, "clientsList");
-            Assert.Equal(3, list.Items.Count);
+            Assert.Equal(4, list.Items.Count);
             list.Items[0].Selected = true;
+            list.Items[2].Selected = true;
             call(form, "button_Clicked", (object)find<Button>(form, "removeClient"), EventArgs.Empty);
             call(form, "saveButton_Click", (object)form, EventArgs.Empty);
 
@@ -98,7 +101,7 @@ namespace DalneMex.Tests
             Assert.Equal(7, saved.soapTimeout);
             Assert.True(saved.scheduleSunday);
             Assert.Equal(4, saved.scheduleTimeHours);
-            Assert.Equal(new[] { "Filiale Nord", "Mandant 3" }, saved.clients.Select(c => c.name));
+            Assert.Equal(new[] { "Filiale Nord", "Mandant 4" }, saved.clients.Select(c => c.name));
             Assert.Equal("neu", saved.clients[0].odbcUsername);
             Assert.Equal("received", saved.clients[0].partsSelectionDateBasis);
             Assert.Equal(3, saved.clients[0].partsBrands.Split(',').Length);

@@ -426,7 +426,8 @@ namespace DalneMex.Control
         /// <summary>
         /// This is called from the version thread. Invoke passes back any exception from the
         /// UI-thread call, for example when First() finds no "currentVersion" because another page
-        /// is shown by now, or when the form is already closed. Both are swallowed.
+        /// is shown by now, or when the form is closed meanwhile. Both are swallowed. A form
+        /// without a handle is closed already, and the version is dropped.
         /// </summary>
         private void setCurrentVersion(string version)
         {
@@ -439,7 +440,7 @@ namespace DalneMex.Control
                 }
                 catch {}
             }
-            else
+            else if (this.IsHandleCreated)
             {
                 settingsContainer.Panel2.Controls.Find("currentVersion", true).First().Text = version;
             }
@@ -681,8 +682,8 @@ namespace DalneMex.Control
                 case "removeClient":
                     //find ListView
                     ListView clientsList = (ListView)settingsContainer.Panel2.Controls.Find("clientsList", true).First();
-                    //for each selected index remove client from tree
-                    foreach (int index in clientsList.SelectedIndices)
+                    //for each selected index remove client from tree, the last first so the indices before it stay
+                    foreach (int index in clientsList.SelectedIndices.Cast<int>().OrderByDescending(i => i).ToList())
                     {
                         TreeNode delete = settingsTree.Nodes.Find("client" + index.ToString(), true).First();
                         delete.Remove();
@@ -785,7 +786,7 @@ namespace DalneMex.Control
                     {
                         ((DateTimePicker)sender).Value = DateTime.Now;
                     }
-                    if (((DateTimePicker)sender).Value.CompareTo(DateTime.Now) == 0)
+                    if (((DateTimePicker)sender).Value.Date.CompareTo(DateTime.Today) == 0)
                     {
                         ((DateTimePicker)settingsContainer.Panel2.Controls.Find("partsAktToDate", true).First()).Value = DateTime.Now; //if today, make until the same
                     } else {

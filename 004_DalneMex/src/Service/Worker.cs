@@ -29,7 +29,8 @@ namespace DalneMex.Service
             // Run.exe is looked up next to this executable, not in the working directory.
             string path = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
             
-            Process.Start(path + "\\Run.exe");
+            // The started Run.exe goes on alone; its process object is released at once.
+            Process.Start(path + "\\Run.exe")?.Dispose();
         }
     }
 }
