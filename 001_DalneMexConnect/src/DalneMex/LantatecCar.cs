@@ -174,9 +174,8 @@ namespace DalneMex
 			public void save()
 			{
 				XmlSerializer writer = new XmlSerializer (typeof(LantatecCarsDataAllCaroffers));
-				// The path is reassembled from directory, file name and extension, which gives the
-				// same file as savePath. StreamWriter overwrites it.
-				using (TextWriter textWriter = new StreamWriter(Path.Combine(Path.GetDirectoryName(savePath), Path.GetFileNameWithoutExtension(savePath)+Path.GetExtension(savePath)))) {
+				// StreamWriter overwrites the file at savePath.
+				using (TextWriter textWriter = new StreamWriter(savePath)) {
 					writer.Serialize(textWriter, this);
 				}
 			}
@@ -337,7 +336,7 @@ namespace DalneMex
 				XmlSerializer writer = new XmlSerializer (typeof(LantatecCarsDataAllCustomers));
 				// Overwrites the file at the shared static savePath; the last path passed to load
 				// or loadStrict decides which file is written.
-				using (TextWriter textWriter = new StreamWriter(Path.Combine(Path.GetDirectoryName(savePath), Path.GetFileNameWithoutExtension(savePath)+Path.GetExtension(savePath)))) {
+				using (TextWriter textWriter = new StreamWriter(savePath)) {
 					writer.Serialize(textWriter, this);
 				}
 			}

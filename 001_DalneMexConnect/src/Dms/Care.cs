@@ -641,7 +641,7 @@ namespace DalneMex.Connect.Dms
                     rowCount = odbcReader.GetInt32(0);
                     odbcReader.Close();
                     // The same scheme with 80 points between 20 and 100. With 8000 rows, rowStep
-                    // is 100.
+                    // is 100. With fewer than 80 rows, each row advances by one.
                     rowStep = rowCount / 80.0;
                     report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
                     odbcCommand = new OdbcCommand(getLantatecSeedsSqlQuery("customers", false, null, report), odbcConnection);
