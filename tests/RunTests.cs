@@ -33,7 +33,7 @@ namespace DalneMex.Tests
 
         static string run()
         {
-            var start = new ProcessStartInfo("mono", Path.Combine(StandIns.repo, "003_DalneMexRun", "bin", "Debug", "net48", "Run.exe")) { UseShellExecute = false, RedirectStandardOutput = true };
+            var start = new ProcessStartInfo("mono", Path.Combine(StandIns.repo, "DalneMexRun", "bin", "Debug", "net48", "Run.exe")) { UseShellExecute = false, RedirectStandardOutput = true };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (var process = Process.Start(start))
             {

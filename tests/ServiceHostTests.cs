@@ -25,7 +25,7 @@ namespace DalneMex.Tests
             settings.addClient(client);
             settings.save();
 
-            Assembly service = Assembly.LoadFrom(Path.Combine(StandIns.repo, "003_DalneMexRun", "bin", "Debug", "net48", "DalneMex.exe"));
+            Assembly service = Assembly.LoadFrom(Path.Combine(StandIns.repo, "DalneMexRun", "bin", "Debug", "net48", "DalneMex.exe"));
             object worker = Activator.CreateInstance(service.GetType("DalneMex.Service.Worker"), true);
             worker.GetType().GetMethod("onElapsedTime", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(worker, new object[] { null, null });
 
