@@ -82,9 +82,8 @@ namespace DalneMex
 					// A null array leaves the current list untouched rather than clearing it.
 					if (value == null)
 						return;
-					LantatecCarsDataAllCaroffersCar[] carsArray = (LantatecCarsDataAllCaroffersCar[])value;
 					carsList.Clear ();
-					foreach (LantatecCarsDataAllCaroffersCar car in carsArray)
+					foreach (LantatecCarsDataAllCaroffersCar car in value)
 					{
 						// parent is not serialized, so it is restored here on load; offers added
 						// through addCar keep whatever parent they already had.
@@ -150,8 +149,7 @@ namespace DalneMex
 				}
 				catch
 				{
-					LantatecCarsDataAllCaroffers lantatecCarsData = new LantatecCarsDataAllCaroffers ();
-					return lantatecCarsData;
+					return new LantatecCarsDataAllCaroffers ();
 				}
 
 			}
@@ -166,8 +164,7 @@ namespace DalneMex
 			{
 				XmlSerializer reader = new XmlSerializer (typeof(LantatecCarsDataAllCaroffers));
 				using (TextReader fileReader = new StreamReader (savePath)) {
-					LantatecCarsDataAllCaroffers lantatecCarsData = (LantatecCarsDataAllCaroffers)reader.Deserialize (fileReader);
-					return lantatecCarsData;
+					return (LantatecCarsDataAllCaroffers)reader.Deserialize (fileReader);
 				}
 			}
 
@@ -251,9 +248,8 @@ namespace DalneMex
 				{
 					if (value == null)
 						return;
-					LantatecCarsDataAllCustomersCustomer[] customerssArray = (LantatecCarsDataAllCustomersCustomer[])value;
 					customersList.Clear ();
-					foreach (LantatecCarsDataAllCustomersCustomer customer in customerssArray)
+					foreach (LantatecCarsDataAllCustomersCustomer customer in value)
 					{
 						// Re-links each customer to this list after deserialization, since parent
 						// is excluded from the XML.
@@ -311,8 +307,7 @@ namespace DalneMex
 				}
 				catch
 				{
-					LantatecCarsDataAllCustomers lantatecCarsData = new LantatecCarsDataAllCustomers ();
-					return lantatecCarsData;
+					return new LantatecCarsDataAllCustomers ();
 				}
 			}
 
@@ -326,8 +321,7 @@ namespace DalneMex
 			{
 				XmlSerializer reader = new XmlSerializer (typeof(LantatecCarsDataAllCustomers));
 				using (TextReader fileReader = new StreamReader (savePath)) {
-					LantatecCarsDataAllCustomers lantatecCarsData = (LantatecCarsDataAllCustomers)reader.Deserialize (fileReader);
-					return lantatecCarsData;
+					return (LantatecCarsDataAllCustomers)reader.Deserialize (fileReader);
 				}
 			}
 
@@ -722,19 +716,17 @@ namespace DalneMex
 			public LantatecCarsDataCarofferExtra[] extras { 
 				get 
 				{
-					LantatecCarsDataCarofferExtra[] carsArray = extrasList.Values.ToArray();
-					return carsArray;
+					return extrasList.Values.ToArray();
 				}
 				set
 				{
 					if (value == null)
 						return;
-					LantatecCarsDataCarofferExtra[] carsArray = (LantatecCarsDataCarofferExtra[])value;
 					extrasList.Clear ();
-					foreach (LantatecCarsDataCarofferExtra car in carsArray)
+					foreach (LantatecCarsDataCarofferExtra extra in value)
 					{
-						car.parent = this;
-						extrasList [car.PosNr] = car;
+						extra.parent = this;
+						extrasList [extra.PosNr] = extra;
 					}
 				}
 			}
@@ -775,19 +767,17 @@ namespace DalneMex
 			public LantatecCarsDataCarofferProperty[] properties { 
 				get 
 				{
-					LantatecCarsDataCarofferProperty[] propertiesArray = propertyList.Values.ToArray();
-					return propertiesArray;
+					return propertyList.Values.ToArray();
 				}
 				set
 				{
 					if (value == null)
 						return;
-					LantatecCarsDataCarofferProperty[] carsArray = (LantatecCarsDataCarofferProperty[])value;
 					propertyList.Clear ();
-					foreach (LantatecCarsDataCarofferProperty car in carsArray)
+					foreach (LantatecCarsDataCarofferProperty property in value)
 					{
-						car.parent = this;
-						propertyList [car.PosNr] = car;
+						property.parent = this;
+						propertyList [property.PosNr] = property;
 					}
 				}
 			}
