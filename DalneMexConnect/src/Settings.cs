@@ -256,8 +256,7 @@ namespace DalneMex.Connect
         [XmlIgnore]
         public DateTime carsDeltaExportFromTime {
             get {
-                DateTime result = new DateTime(2000, 1, 1, carsDeltaExportFromTimeHours, carsDeltaExportFromTimeMinutes, 0);
-                return result;
+                return new DateTime(2000, 1, 1, carsDeltaExportFromTimeHours, carsDeltaExportFromTimeMinutes, 0);
             }
             // Seconds and the date of the given value are dropped.
             set {
@@ -275,8 +274,7 @@ namespace DalneMex.Connect
         [XmlIgnore]
         public DateTime carsDeltaExportToTime {
             get {
-                DateTime result = new DateTime(2000, 1, 1, carsDeltaExportToTimeHours, carsDeltaExportToTimeMinutes, 0);
-                return result;
+                return new DateTime(2000, 1, 1, carsDeltaExportToTimeHours, carsDeltaExportToTimeMinutes, 0);
             }
             set {
                 carsDeltaExportToTimeHours = value.Hour;
@@ -442,8 +440,7 @@ namespace DalneMex.Connect
         [XmlIgnore]
         public DateTime scheduleTime {
             get {
-                DateTime result = new DateTime(2000, 1, 1, scheduleTimeHours, scheduleTimeMinutes, 0);
-                return result;
+                return new DateTime(2000, 1, 1, scheduleTimeHours, scheduleTimeMinutes, 0);
             }
             set {
                 scheduleTimeHours = value.Hour;
@@ -540,9 +537,8 @@ namespace DalneMex.Connect
             set {
                 if (value == null)
                     return;
-                var clients = (SettingsClient[])value;
                 clientsList.Clear();
-                foreach (var client in clients) {
+                foreach (var client in value) {
                     // Each loaded client gets a back reference to this Settings object, which is
                     // not written to the file.
                     client.parent = this;
@@ -677,12 +673,10 @@ namespace DalneMex.Connect
                 case "partsUebFromDate":
                     // Stored as whole days between now and the picked date. Example: a date 546
                     // days and some hours ago gives 546; a future date gives a negative count.
-                    var weekdiff = (DateTime.Now - value);
-                    getClient(index).partsUpperDateDays = weekdiff.Days;
+                    getClient(index).partsUpperDateDays = (DateTime.Now - value).Days;
                     break;
                 case "partsUebToDate":
-                    var monthdiff = (DateTime.Now - value);
-                    getClient(index).partsLowerDateDays = monthdiff.Days;
+                    getClient(index).partsLowerDateDays = (DateTime.Now - value).Days;
                     break;
                 case "carsDeltaExportFromTime":
                     getClient(index).carsDeltaExportFromTime = value;
@@ -935,8 +929,7 @@ namespace DalneMex.Connect
         {
             var serializer = new XmlSerializer(typeof(Settings));
             using (TextReader textReader = new StreamReader(Settings.savePath)) {
-                var settings = (Settings)serializer.Deserialize(textReader);
-                return settings;
+                return (Settings)serializer.Deserialize(textReader);
             }
         }
 
