@@ -51,7 +51,7 @@ namespace DalneMex.Connect.Dms
 		{
 			try
 			{ 
-				return ((string)reader.GetString(index));
+				return reader.GetString(index);
 			}
 			catch(Exception)
 			{
@@ -434,7 +434,7 @@ namespace DalneMex.Connect.Dms
 						// percentages 21 to 100. For 8000 rows the step is 100, and reports fire
 						// at rows 1, 101, 201 and so on, up to 100 percent at row 8000. With fewer
 						// than 80 rows the step is below 1, so every row triggers a report.
-						double eventNode = max / 80.0;
+						double rowStep = max / 80.0;
 
 						report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
 
@@ -454,7 +454,7 @@ namespace DalneMex.Connect.Dms
 						output.WriteLine(csv);
 
 
-						int e = 0;
+						int progress = 0;
 						int i = 0;
 						while (reader.Read())
 						{
@@ -465,10 +465,10 @@ namespace DalneMex.Connect.Dms
 							// Reports only when the row counter passes the next step boundary.
 							// This keeps progress callbacks to about 80 per export instead of one
 							// per row.
-							if (e * eventNode < i)
+							if (progress * rowStep < i)
 							{
-								e++;
-								report("", e + 20);
+								progress++;
+								report("", progress + 20);
 							}
 						} // while
 						reader.Close();
@@ -506,7 +506,7 @@ namespace DalneMex.Connect.Dms
 						int max = reader.GetInt32(0);
 						reader.Close();
 						// Same 80-step progress scaling as the customer export.
-						double eventNode = max / 80.0;
+						double rowStep = max / 80.0;
 
 						report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
 
@@ -523,7 +523,7 @@ namespace DalneMex.Connect.Dms
 						}
 						output.WriteLine(csv);
 
-						int e = 0;
+						int progress = 0;
 						int i = 0;
 						while (reader.Read())
 						{
@@ -531,10 +531,10 @@ namespace DalneMex.Connect.Dms
 							csv = prepareLantatecSeedsDataRow("cars", reader, report);
 							output.WriteLine(csv);
 							countCars++;
-							if (e * eventNode < i)
+							if (progress * rowStep < i)
 							{
-								e++;
-								report("", e + 20);
+								progress++;
+								report("", progress + 20);
 							}
 						} // while
 						reader.Close();
@@ -569,7 +569,7 @@ namespace DalneMex.Connect.Dms
 						int max = reader.GetInt32(0);
 						reader.Close();
 						// Same 80-step progress scaling as the customer export.
-						double eventNode = max / 80.0;
+						double rowStep = max / 80.0;
 
 						report("Daten werden abgerufen und in Verzeichnis \"" + tempPath + "\" abgelegt", 20);
 
@@ -586,7 +586,7 @@ namespace DalneMex.Connect.Dms
 						}
 						output.WriteLine(csv);
 
-						int e = 0;
+						int progress = 0;
 						int i = 0;
 						while (reader.Read())
 						{
@@ -594,10 +594,10 @@ namespace DalneMex.Connect.Dms
 							csv = prepareLantatecSeedsDataRow("vehicleorders", reader, report);
 							output.WriteLine(csv);
 							countVehicleOrders++;
-							if (e * eventNode < i)
+							if (progress * rowStep < i)
 							{
-								e++;
-								report("", e + 20);
+								progress++;
+								report("", progress + 20);
 							}
 						} // while
 						reader.Close();
@@ -828,170 +828,170 @@ namespace DalneMex.Connect.Dms
 		/// </summary>
 		private object prepareLantatecCarsDataRow(string type, OdbcDataReader reader, reportingDelegate report)
 		{
-			object _car = null;
+			LantatecCarsDataCaroffer car = null;
 			string vehicleNr = "";
 
 			switch (type)
 			{
 				case "carOffers":
 
-					_car = new LantatecCarsDataCaroffer();
+					car = new LantatecCarsDataCaroffer();
 
 					// The vehicle number taken from column 1 becomes the commission number. Rows
 					// always have one, because the query requires a non-empty value.
 					vehicleNr = getString(reader, 1).Trim();
-					((LantatecCarsDataCaroffer)_car).KommissionsNr = vehicleNr;
+					car.KommissionsNr = vehicleNr;
 
-					((LantatecCarsDataCaroffer)_car).StatusIntern = getString(reader, 2).Trim();
-					((LantatecCarsDataCaroffer)_car).FahrgestellNr = getString(reader, 3).Trim() + getString(reader, 4).Trim();
-					((LantatecCarsDataCaroffer)_car).Baujahr = getDate(reader, 5).Trim();
-					((LantatecCarsDataCaroffer)_car).HSN = getString(reader, 7).Trim();
-					((LantatecCarsDataCaroffer)_car).TSN = getString(reader, 8).Trim();
-					((LantatecCarsDataCaroffer)_car).Co2Emission = getString(reader, 9).Trim();
-					((LantatecCarsDataCaroffer)_car).ZulGesamtgewicht = getString(reader, 10).Trim();
-					((LantatecCarsDataCaroffer)_car).Nutzlast = getString(reader, 11).Trim();
-					((LantatecCarsDataCaroffer)_car).Motorart = getString(reader, 12).Trim();
-					((LantatecCarsDataCaroffer)_car).Getriebeart = getString(reader, 13).Trim();
-					((LantatecCarsDataCaroffer)_car).AnzahlTueren = getString(reader, 14).Trim();
-					((LantatecCarsDataCaroffer)_car).Angebotspreis = getString(reader, 15).Trim();
-					((LantatecCarsDataCaroffer)_car).VkBasisSteuersatz = getString(reader, 16).Trim();
-					((LantatecCarsDataCaroffer)_car).Marke = getString(reader, 17).Trim();
-					((LantatecCarsDataCaroffer)_car).Modell = getString(reader, 18).Trim();
-					((LantatecCarsDataCaroffer)_car).Hubraum = getString(reader, 19).Trim();
-					((LantatecCarsDataCaroffer)_car).Fahrzeugart = getString(reader, 20).Trim();
+					car.StatusIntern = getString(reader, 2).Trim();
+					car.FahrgestellNr = getString(reader, 3).Trim() + getString(reader, 4).Trim();
+					car.Baujahr = getDate(reader, 5).Trim();
+					car.HSN = getString(reader, 7).Trim();
+					car.TSN = getString(reader, 8).Trim();
+					car.Co2Emission = getString(reader, 9).Trim();
+					car.ZulGesamtgewicht = getString(reader, 10).Trim();
+					car.Nutzlast = getString(reader, 11).Trim();
+					car.Motorart = getString(reader, 12).Trim();
+					car.Getriebeart = getString(reader, 13).Trim();
+					car.AnzahlTueren = getString(reader, 14).Trim();
+					car.Angebotspreis = getString(reader, 15).Trim();
+					car.VkBasisSteuersatz = getString(reader, 16).Trim();
+					car.Marke = getString(reader, 17).Trim();
+					car.Modell = getString(reader, 18).Trim();
+					car.Hubraum = getString(reader, 19).Trim();
+					car.Fahrzeugart = getString(reader, 20).Trim();
 					// The vehicle kind checks run in order and later matches win. A category in
 					// column 29 overrides a match in column 21.
-					if (getString(reader, 21) == "VORFUEHRWAGEN") ((LantatecCarsDataCaroffer)_car).Fahrzeugart = "Vorführwagen";
-					if (getString(reader, 21) == "Neufahrzeug") ((LantatecCarsDataCaroffer)_car).Fahrzeugart = "Neufahrzeug";
-					if (getString(reader, 29) == "VORFUEHRWAGEN") ((LantatecCarsDataCaroffer)_car).Fahrzeugart = "Vorführwagen";
-					if (getString(reader, 29) == "JAHRESWAGEN") ((LantatecCarsDataCaroffer)_car).Fahrzeugart = "Jahreswagen";
+					if (getString(reader, 21) == "VORFUEHRWAGEN") car.Fahrzeugart = "Vorführwagen";
+					if (getString(reader, 21) == "Neufahrzeug") car.Fahrzeugart = "Neufahrzeug";
+					if (getString(reader, 29) == "VORFUEHRWAGEN") car.Fahrzeugart = "Vorführwagen";
+					if (getString(reader, 29) == "JAHRESWAGEN") car.Fahrzeugart = "Jahreswagen";
 					// A seal from column 84 replaces the "Junge Sterne" seal set from the
 					// category.
-					if (getString(reader, 29) == "Junge Sterne") ((LantatecCarsDataCaroffer)_car).Siegel = "Junge Sterne";
+					if (getString(reader, 29) == "Junge Sterne") car.Siegel = "Junge Sterne";
 					string siegel = getString(reader, 84).Trim();
 					if (siegel.Length > 0)
 					{
-						((LantatecCarsDataCaroffer)_car).Siegel = siegel;
+						car.Siegel = siegel;
 					}
-					((LantatecCarsDataCaroffer)_car).AnzahlVorbesitzer = getValue(reader, 22).Trim();
-					((LantatecCarsDataCaroffer)_car).Garantiedauer = getValue(reader, 23).Trim();
-					((LantatecCarsDataCaroffer)_car).Kilometerstand = getValue(reader, 24);
-					((LantatecCarsDataCaroffer)_car).KW = getValue(reader, 25);
-					((LantatecCarsDataCaroffer)_car).PS = getValue(reader, 26);
-					((LantatecCarsDataCaroffer)_car).Fahrerkabine = getString(reader, 27).Trim();
-					((LantatecCarsDataCaroffer)_car).Erstzulassung = getDate(reader, 28).Trim();
-					((LantatecCarsDataCaroffer)_car).Standort = getString(reader, 30).Trim();
-					((LantatecCarsDataCaroffer)_car).Karosserietyp = getString(reader, 31).Trim();
-					((LantatecCarsDataCaroffer)_car).Fahrzeugunterart = getString(reader, 32).Trim();
-					((LantatecCarsDataCaroffer)_car).Radstand = getValue(reader, 33).Trim();
-					((LantatecCarsDataCaroffer)_car).HU = getDate(reader, 34).Trim();
-					((LantatecCarsDataCaroffer)_car).FahrzeugTyp = getString(reader, 35).Trim();
-					((LantatecCarsDataCaroffer)_car).Bereich = getString(reader, 36).Trim();
-					((LantatecCarsDataCaroffer)_car).AufbauAllgemein = getString(reader, 37).Trim();
-					((LantatecCarsDataCaroffer)_car).AufbauAllgemeinCode = getString(reader, 38).Trim();
-					((LantatecCarsDataCaroffer)_car).Farbbezeichnung = getString(reader, 39).Trim();
-					((LantatecCarsDataCaroffer)_car).Farbcode = getString(reader, 40).Trim();
-					((LantatecCarsDataCaroffer)_car).Farbe = getString(reader, 68).Trim();
-					((LantatecCarsDataCaroffer)_car).Schadstoffklasse = getString(reader, 41).Trim();
-					((LantatecCarsDataCaroffer)_car).Umweltplakette = getString(reader, 42).Trim();
-					((LantatecCarsDataCaroffer)_car).Laderaumvolumen = getValue(reader, 43).Trim();
-					((LantatecCarsDataCaroffer)_car).Laderaumlaenge = getValue(reader, 44).Trim();
-					((LantatecCarsDataCaroffer)_car).Laderaumbreite = getValue(reader, 45).Trim();
-					((LantatecCarsDataCaroffer)_car).Laderaumhoehe = getValue(reader, 46).Trim();
-					((LantatecCarsDataCaroffer)_car).GarantieKnz = getValue(reader, 47).Trim();
-					((LantatecCarsDataCaroffer)_car).GfgBewertung = getString(reader, 48).Trim();
-					((LantatecCarsDataCaroffer)_car).Verkaufsbereit = getDate(reader, 49).Trim();
-					((LantatecCarsDataCaroffer)_car).Zylinder = getValue(reader, 50).Trim();
-					((LantatecCarsDataCaroffer)_car).Metallic = getValue(reader, 51).Trim();
-					((LantatecCarsDataCaroffer)_car).Interieurfarbe = getString(reader, 52).Trim();
-					((LantatecCarsDataCaroffer)_car).Polsterart = getString(reader, 53).Trim();
-					((LantatecCarsDataCaroffer)_car).Polster = getString(reader, 54).Trim();
-					((LantatecCarsDataCaroffer)_car).Polstercode = getString(reader, 55).Trim();
-					((LantatecCarsDataCaroffer)_car).Leergewicht = getValue(reader, 56).Trim();
-					((LantatecCarsDataCaroffer)_car).Landesversion = getValue(reader, 57).Trim();
-					((LantatecCarsDataCaroffer)_car).FinanzierungMonatsrate = getValue(reader, 58).Trim();
-					((LantatecCarsDataCaroffer)_car).FinanzierungLaufzeit = getValue(reader, 59).Trim();
-					((LantatecCarsDataCaroffer)_car).FinanzierungAnzahlung = getValue(reader, 60).Trim();
-					((LantatecCarsDataCaroffer)_car).FinanzierungEffJahreszins = getValue(reader, 61).Trim();
-					((LantatecCarsDataCaroffer)_car).FinanzierungGesamtbetrag = getValue(reader, 62).Trim();
-					((LantatecCarsDataCaroffer)_car).FinanzierungBank = getValue(reader, 63).Trim();
-					((LantatecCarsDataCaroffer)_car).FinanzierungGesamtkreditbetrag = getValue(reader, 64).Trim();
-					((LantatecCarsDataCaroffer)_car).BallonfinanzierungMonatsrate = getValue(reader, 105).Trim();
-					((LantatecCarsDataCaroffer)_car).BallonfinanzierungLaufzeit = getValue(reader, 106).Trim();
-					((LantatecCarsDataCaroffer)_car).BallonfinanzierungAnzahlung = getValue(reader, 107).Trim();
-					((LantatecCarsDataCaroffer)_car).BallonfinanzierungEffJahreszins = getValue(reader, 108).Trim();
-					((LantatecCarsDataCaroffer)_car).BallonfinanzierungSollzins = getValue(reader, 109).Trim();
-					((LantatecCarsDataCaroffer)_car).BallonfinanzierungGesamtbetrag = getValue(reader, 110).Trim();
-					((LantatecCarsDataCaroffer)_car).BallonfinanzierungBank = getValue(reader, 111).Trim();
-					((LantatecCarsDataCaroffer)_car).BallonfinanzierungGesamtkreditbetrag = getValue(reader, 112).Trim();
-					((LantatecCarsDataCaroffer)_car).BallonfinanzierungSchlussrate = getValue(reader, 113).Trim();
-					((LantatecCarsDataCaroffer)_car).BallonFinanzierungLaufleistung = getValue(reader, 114).Trim();
-					((LantatecCarsDataCaroffer)_car).Headline = getString(reader, 65).Trim();
-					((LantatecCarsDataCaroffer)_car).Verkaufsdatum = getDate(reader, 66).Trim();
-					((LantatecCarsDataCaroffer)_car).Exmietwagen = getValue(reader, 67).Trim();
-					((LantatecCarsDataCaroffer)_car).Energieeffizienzklasse = getString(reader, 69).Trim();
-					((LantatecCarsDataCaroffer)_car).GfgAufbau = getString(reader, 70).Trim();
-					((LantatecCarsDataCaroffer)_car).GfgKunde = getString(reader, 71).Trim();
-					((LantatecCarsDataCaroffer)_car).GfgEinsatzart = getString(reader, 72).Trim();
-					((LantatecCarsDataCaroffer)_car).MobileKategorie = getString(reader, 73).Trim();
-					((LantatecCarsDataCaroffer)_car).MobileBereich = getString(reader, 74).Trim();
-					((LantatecCarsDataCaroffer)_car).Vorschaeden = getValue(reader, 75).Trim();
-					((LantatecCarsDataCaroffer)_car).VseFahrzeugKategorie = getString(reader, 76).Trim();
-					((LantatecCarsDataCaroffer)_car).Fahrzeuglaenge = getValue(reader, 77).Trim();
-					((LantatecCarsDataCaroffer)_car).Fahrzeugbreite = getValue(reader, 78).Trim();
-					((LantatecCarsDataCaroffer)_car).Fahrzeughoehe = getValue(reader, 79).Trim();
-					((LantatecCarsDataCaroffer)_car).Reifen = getString(reader, 80).Trim();
-					((LantatecCarsDataCaroffer)_car).ReifenAnzahl = getString(reader, 81).Trim();
-					((LantatecCarsDataCaroffer)_car).DatECode = getString(reader, 82).Trim();
-					((LantatecCarsDataCaroffer)_car).DatECodeContainer = getString(reader, 83).Trim();
-					((LantatecCarsDataCaroffer)_car).AnzahlGaenge = getValue(reader, 85).Trim();
-					((LantatecCarsDataCaroffer)_car).Hoechstgeschwindigkeit = getValue(reader, 86).Trim();
-					((LantatecCarsDataCaroffer)_car).Klima = getString(reader, 88).Trim();
-					((LantatecCarsDataCaroffer)_car).Anhaengekupplung = getString(reader, 89).Trim();
-					((LantatecCarsDataCaroffer)_car).Tempomat = getString(reader, 90).Trim();
-					((LantatecCarsDataCaroffer)_car).Tagfahrlicht = getString(reader, 91).Trim();
-					((LantatecCarsDataCaroffer)_car).Kurvenlicht = getString(reader, 92).Trim();
-					((LantatecCarsDataCaroffer)_car).Klimazonen = getString(reader, 93).Trim();
-					((LantatecCarsDataCaroffer)_car).Radio = getString(reader, 94).Trim();
-					((LantatecCarsDataCaroffer)_car).AutonomesFahren = getString(reader, 95).Trim();
-					((LantatecCarsDataCaroffer)_car).Schiebetuer = getString(reader, 96).Trim();
-					((LantatecCarsDataCaroffer)_car).Pannendienst = getString(reader, 97).Trim();
-					((LantatecCarsDataCaroffer)_car).AnhaengegewichtGebremst = getString(reader, 98).Trim();
-					((LantatecCarsDataCaroffer)_car).AnhaengegewichtUngebremst = getString(reader, 118).Trim();
-					((LantatecCarsDataCaroffer)_car).AnhaengerkupplungTyp = getString(reader, 99).Trim();
-					((LantatecCarsDataCaroffer)_car).Hintertuer = getString(reader, 100).Trim();
-					((LantatecCarsDataCaroffer)_car).Hochdach = getString(reader, 101).Trim();
-					((LantatecCarsDataCaroffer)_car).Schlafkabine = getString(reader, 102).Trim();
-					((LantatecCarsDataCaroffer)_car).Hydraulik = getString(reader, 103).Trim();
+					car.AnzahlVorbesitzer = getValue(reader, 22).Trim();
+					car.Garantiedauer = getValue(reader, 23).Trim();
+					car.Kilometerstand = getValue(reader, 24);
+					car.KW = getValue(reader, 25);
+					car.PS = getValue(reader, 26);
+					car.Fahrerkabine = getString(reader, 27).Trim();
+					car.Erstzulassung = getDate(reader, 28).Trim();
+					car.Standort = getString(reader, 30).Trim();
+					car.Karosserietyp = getString(reader, 31).Trim();
+					car.Fahrzeugunterart = getString(reader, 32).Trim();
+					car.Radstand = getValue(reader, 33).Trim();
+					car.HU = getDate(reader, 34).Trim();
+					car.FahrzeugTyp = getString(reader, 35).Trim();
+					car.Bereich = getString(reader, 36).Trim();
+					car.AufbauAllgemein = getString(reader, 37).Trim();
+					car.AufbauAllgemeinCode = getString(reader, 38).Trim();
+					car.Farbbezeichnung = getString(reader, 39).Trim();
+					car.Farbcode = getString(reader, 40).Trim();
+					car.Farbe = getString(reader, 68).Trim();
+					car.Schadstoffklasse = getString(reader, 41).Trim();
+					car.Umweltplakette = getString(reader, 42).Trim();
+					car.Laderaumvolumen = getValue(reader, 43).Trim();
+					car.Laderaumlaenge = getValue(reader, 44).Trim();
+					car.Laderaumbreite = getValue(reader, 45).Trim();
+					car.Laderaumhoehe = getValue(reader, 46).Trim();
+					car.GarantieKnz = getValue(reader, 47).Trim();
+					car.GfgBewertung = getString(reader, 48).Trim();
+					car.Verkaufsbereit = getDate(reader, 49).Trim();
+					car.Zylinder = getValue(reader, 50).Trim();
+					car.Metallic = getValue(reader, 51).Trim();
+					car.Interieurfarbe = getString(reader, 52).Trim();
+					car.Polsterart = getString(reader, 53).Trim();
+					car.Polster = getString(reader, 54).Trim();
+					car.Polstercode = getString(reader, 55).Trim();
+					car.Leergewicht = getValue(reader, 56).Trim();
+					car.Landesversion = getValue(reader, 57).Trim();
+					car.FinanzierungMonatsrate = getValue(reader, 58).Trim();
+					car.FinanzierungLaufzeit = getValue(reader, 59).Trim();
+					car.FinanzierungAnzahlung = getValue(reader, 60).Trim();
+					car.FinanzierungEffJahreszins = getValue(reader, 61).Trim();
+					car.FinanzierungGesamtbetrag = getValue(reader, 62).Trim();
+					car.FinanzierungBank = getValue(reader, 63).Trim();
+					car.FinanzierungGesamtkreditbetrag = getValue(reader, 64).Trim();
+					car.BallonfinanzierungMonatsrate = getValue(reader, 105).Trim();
+					car.BallonfinanzierungLaufzeit = getValue(reader, 106).Trim();
+					car.BallonfinanzierungAnzahlung = getValue(reader, 107).Trim();
+					car.BallonfinanzierungEffJahreszins = getValue(reader, 108).Trim();
+					car.BallonfinanzierungSollzins = getValue(reader, 109).Trim();
+					car.BallonfinanzierungGesamtbetrag = getValue(reader, 110).Trim();
+					car.BallonfinanzierungBank = getValue(reader, 111).Trim();
+					car.BallonfinanzierungGesamtkreditbetrag = getValue(reader, 112).Trim();
+					car.BallonfinanzierungSchlussrate = getValue(reader, 113).Trim();
+					car.BallonFinanzierungLaufleistung = getValue(reader, 114).Trim();
+					car.Headline = getString(reader, 65).Trim();
+					car.Verkaufsdatum = getDate(reader, 66).Trim();
+					car.Exmietwagen = getValue(reader, 67).Trim();
+					car.Energieeffizienzklasse = getString(reader, 69).Trim();
+					car.GfgAufbau = getString(reader, 70).Trim();
+					car.GfgKunde = getString(reader, 71).Trim();
+					car.GfgEinsatzart = getString(reader, 72).Trim();
+					car.MobileKategorie = getString(reader, 73).Trim();
+					car.MobileBereich = getString(reader, 74).Trim();
+					car.Vorschaeden = getValue(reader, 75).Trim();
+					car.VseFahrzeugKategorie = getString(reader, 76).Trim();
+					car.Fahrzeuglaenge = getValue(reader, 77).Trim();
+					car.Fahrzeugbreite = getValue(reader, 78).Trim();
+					car.Fahrzeughoehe = getValue(reader, 79).Trim();
+					car.Reifen = getString(reader, 80).Trim();
+					car.ReifenAnzahl = getString(reader, 81).Trim();
+					car.DatECode = getString(reader, 82).Trim();
+					car.DatECodeContainer = getString(reader, 83).Trim();
+					car.AnzahlGaenge = getValue(reader, 85).Trim();
+					car.Hoechstgeschwindigkeit = getValue(reader, 86).Trim();
+					car.Klima = getString(reader, 88).Trim();
+					car.Anhaengekupplung = getString(reader, 89).Trim();
+					car.Tempomat = getString(reader, 90).Trim();
+					car.Tagfahrlicht = getString(reader, 91).Trim();
+					car.Kurvenlicht = getString(reader, 92).Trim();
+					car.Klimazonen = getString(reader, 93).Trim();
+					car.Radio = getString(reader, 94).Trim();
+					car.AutonomesFahren = getString(reader, 95).Trim();
+					car.Schiebetuer = getString(reader, 96).Trim();
+					car.Pannendienst = getString(reader, 97).Trim();
+					car.AnhaengegewichtGebremst = getString(reader, 98).Trim();
+					car.AnhaengegewichtUngebremst = getString(reader, 118).Trim();
+					car.AnhaengerkupplungTyp = getString(reader, 99).Trim();
+					car.Hintertuer = getString(reader, 100).Trim();
+					car.Hochdach = getString(reader, 101).Trim();
+					car.Schlafkabine = getString(reader, 102).Trim();
+					car.Hydraulik = getString(reader, 103).Trim();
 					// "True" maps to "N"; any other value maps to "1". That includes NULL, and the
 					// "0" returned on a read failure.
-					string dieb = getValue(reader, 104).Trim();
-					if (dieb == "True") { ((LantatecCarsDataCaroffer)_car).KzDiffBesteuerung = "N"; } else { ((LantatecCarsDataCaroffer)_car).KzDiffBesteuerung = "1"; }
-					((LantatecCarsDataCaroffer)_car).KzUnfallfahrzeug = getValue(reader, 115).Trim();
-					((LantatecCarsDataCaroffer)_car).Unfallbeschreibung = getString(reader, 116).Trim();
-					((LantatecCarsDataCaroffer)_car).Hereinnahmedatum = getDate(reader, 117).Trim();
-					((LantatecCarsDataCaroffer)_car).Boersenexport = getValue(reader, 119).Trim();
-					((LantatecCarsDataCaroffer)_car).VSEExport = getValue(reader, 120).Trim();
-					((LantatecCarsDataCaroffer)_car).VerbrauchKombiniert = getValue(reader, 121).Trim();
-					((LantatecCarsDataCaroffer)_car).VerbrauchAusserorts = getValue(reader, 122).Trim();
-					((LantatecCarsDataCaroffer)_car).VerbrauchInnerorts = getValue(reader, 123).Trim();
-					((LantatecCarsDataCaroffer)_car).Stromverbrauch = getValue(reader, 124).Trim();
-					((LantatecCarsDataCaroffer)_car).Lieferdatum = getDate(reader, 125).Trim();
-					((LantatecCarsDataCaroffer)_car).HaendlerpreisNetto = getString(reader, 126).Trim();
-					((LantatecCarsDataCaroffer)_car).HaendlerpreisBrutto = getString(reader, 127).Trim();
-					((LantatecCarsDataCaroffer)_car).Nutzung = getString(reader, 128).Trim();
-					((LantatecCarsDataCaroffer)_car).AnzahlSitze = getString(reader, 129).Trim();
-					((LantatecCarsDataCaroffer)_car).Vorlauf = getValue(reader, 130).Trim();
+					string diffBesteuerung = getValue(reader, 104).Trim();
+					if (diffBesteuerung == "True") { car.KzDiffBesteuerung = "N"; } else { car.KzDiffBesteuerung = "1"; }
+					car.KzUnfallfahrzeug = getValue(reader, 115).Trim();
+					car.Unfallbeschreibung = getString(reader, 116).Trim();
+					car.Hereinnahmedatum = getDate(reader, 117).Trim();
+					car.Boersenexport = getValue(reader, 119).Trim();
+					car.VSEExport = getValue(reader, 120).Trim();
+					car.VerbrauchKombiniert = getValue(reader, 121).Trim();
+					car.VerbrauchAusserorts = getValue(reader, 122).Trim();
+					car.VerbrauchInnerorts = getValue(reader, 123).Trim();
+					car.Stromverbrauch = getValue(reader, 124).Trim();
+					car.Lieferdatum = getDate(reader, 125).Trim();
+					car.HaendlerpreisNetto = getString(reader, 126).Trim();
+					car.HaendlerpreisBrutto = getString(reader, 127).Trim();
+					car.Nutzung = getString(reader, 128).Trim();
+					car.AnzahlSitze = getString(reader, 129).Trim();
+					car.Vorlauf = getValue(reader, 130).Trim();
 
 					// Equipment is read only when the text starts with the "#v2" marker. The
 					// marker and surrounding spaces and quotes are stripped, and the rest is split
 					// on "," between quoted values.
-					string data2 = getString(reader, 6);
-					if (data2.StartsWith("#v2"))
+					string equipmentData = getString(reader, 6);
+					if (equipmentData.StartsWith("#v2"))
 					{
-						data2 = data2.Substring(3);
-						data2 = data2.Trim(' ', '"');
-						string[] values = Regex.Split(data2, "\",\"");
+						equipmentData = equipmentData.Substring(3);
+						equipmentData = equipmentData.Trim(' ', '"');
+						string[] values = Regex.Split(equipmentData, "\",\"");
 
 						int j = 1;
 						int k = 1;
@@ -1028,7 +1028,7 @@ namespace DalneMex.Connect.Dms
 							}
 							if (j % 6 == 5)
 							{
-								((LantatecCarsDataCaroffer)_car).addExtra(extra);
+								car.addExtra(extra);
 								lastExtraAdded = true;
 							}
 							j++;
@@ -1037,7 +1037,7 @@ namespace DalneMex.Connect.Dms
 						// if the last extra has not been added yet
 						if (hasExtra && (!lastExtraAdded))
 						{
-							((LantatecCarsDataCaroffer)_car).addExtra(extra);
+							car.addExtra(extra);
 						}
 						
 
@@ -1055,14 +1055,14 @@ namespace DalneMex.Connect.Dms
 						property = new LantatecCarsDataCarofferProperty();
 						property.PosNr = (i++).ToString();
 						property.Text = value.Trim();
-						((LantatecCarsDataCaroffer)_car).addProperty(property);
+						car.addProperty(property);
 					}
 
 					break;
 
 			}
 
-			return (_car);
+			return (car);
 		} // prepareLantatecCarsDataRow
 
 		/// <summary>
@@ -1079,7 +1079,7 @@ namespace DalneMex.Connect.Dms
 				OdbcDataReader reader;
 				int max;
 				double stepSize;
-				int eventNode = 0;
+				int progress = 0;
 
 				// The save path is static and set before the XML object is built, so it applies to
 				// this export's save.
@@ -1133,10 +1133,10 @@ namespace DalneMex.Connect.Dms
 					}
 					// Counts every row read, including any for which no offer object came back.
 					countCarOffers++;
-					if (eventNode * stepSize < countRow)
+					if (progress * stepSize < countRow)
 					{
-						eventNode++;
-						report("", eventNode + 20);
+						progress++;
+						report("", progress + 20);
 					}
 				}
 				reader.Close();
