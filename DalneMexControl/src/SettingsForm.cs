@@ -249,14 +249,13 @@ namespace DalneMex.Control
                     ((ComboBox)item).SelectedIndex = ((ComboBox)item).FindStringExact(settings.getClient(settingsTree.SelectedNode.Parent.Index).dmsTypeLabel);
                     break;
                 case "odbcDataSource":
-                    OdbcDataSourceManager odsm = new OdbcDataSourceManager();
+                    OdbcDataSourceManager dataSourceManager = new OdbcDataSourceManager();
                     // SortedList returns its keys in sorted order, so the data source names are
                     // listed alphabetically. Only the keys are used.
-                    SortedList odsnames = odsm.GetAllDataSourceNames();
-                    for (int odsnamesIndex = 0; odsnamesIndex < odsnames.Count; odsnamesIndex++)
+                    SortedList dataSourceNames = dataSourceManager.GetAllDataSourceNames();
+                    for (int dataSourceIndex = 0; dataSourceIndex < dataSourceNames.Count; dataSourceIndex++)
                     {
-                        string odsnamesKey = (string)odsnames.GetKey(odsnamesIndex);
-                        ((ComboBox)item).Items.Add(odsnamesKey);
+                        ((ComboBox)item).Items.Add(dataSourceNames.GetKey(dataSourceIndex));
                     }
                     ((ComboBox)item).SelectedIndex = ((ComboBox)item).FindStringExact(settings.getClient(settingsTree.SelectedNode.Parent.Index).odbcDataSource);
                     break;
@@ -312,27 +311,27 @@ namespace DalneMex.Control
                     ((TextBox)item).Text = settings.getClient(settingsTree.SelectedNode.Parent.Index).partsBrands;
                     break;
                 case "partsLastIssuedDate":
-                    ((RadioButton)item).Checked = ((settings.getClient(settingsTree.SelectedNode.Parent.Index).partsSelectionDateBasis == "issued") ? true : false);
+                    ((RadioButton)item).Checked = settings.getClient(settingsTree.SelectedNode.Parent.Index).partsSelectionDateBasis == "issued";
                     break;
                 case "partsLastReceivedDate":
-                    ((RadioButton)item).Checked = ((settings.getClient(settingsTree.SelectedNode.Parent.Index).partsSelectionDateBasis == "received") ? true : false);
+                    ((RadioButton)item).Checked = settings.getClient(settingsTree.SelectedNode.Parent.Index).partsSelectionDateBasis == "received";
                     break;
                 case "partsAktFromDate":
                     ((DateTimePicker)item).Value = DateTime.Now;
                     break;
                 case "partsAktToDate":
-                    ((DateTimePicker)item).Value = DateTime.Now.AddDays(1 - (double)settings.getClient(settingsTree.SelectedNode.Parent.Index).partsUpperDateDays); //tomorrow minus the upper day limit
+                    ((DateTimePicker)item).Value = DateTime.Now.AddDays(1 - settings.getClient(settingsTree.SelectedNode.Parent.Index).partsUpperDateDays); //tomorrow minus the upper day limit
                     break;
                 case "partsUebFromDate":
-                    ((DateTimePicker)item).Value = DateTime.Now.AddDays(-(double)settings.getClient(settingsTree.SelectedNode.Parent.Index).partsUpperDateDays); //today minus the upper day limit
-                    ((DateTimePicker)item).MinDate = DateTime.Now.AddDays(-(double)settings.getClient(settingsTree.SelectedNode.Parent.Index).partsLowerDateDays); //no earlier than the lower day limit
+                    ((DateTimePicker)item).Value = DateTime.Now.AddDays(-settings.getClient(settingsTree.SelectedNode.Parent.Index).partsUpperDateDays); //today minus the upper day limit
+                    ((DateTimePicker)item).MinDate = DateTime.Now.AddDays(-settings.getClient(settingsTree.SelectedNode.Parent.Index).partsLowerDateDays); //no earlier than the lower day limit
                     break;
                 case "partsUebToDate":
-                    ((DateTimePicker)item).Value = DateTime.Now.AddDays(-(double)settings.getClient(settingsTree.SelectedNode.Parent.Index).partsLowerDateDays); //today minus the lower day limit
-                    ((DateTimePicker)item).MaxDate = DateTime.Now.AddDays(-(double)settings.getClient(settingsTree.SelectedNode.Parent.Index).partsUpperDateDays); //no later than the upper day limit
+                    ((DateTimePicker)item).Value = DateTime.Now.AddDays(-settings.getClient(settingsTree.SelectedNode.Parent.Index).partsLowerDateDays); //today minus the lower day limit
+                    ((DateTimePicker)item).MaxDate = DateTime.Now.AddDays(-settings.getClient(settingsTree.SelectedNode.Parent.Index).partsUpperDateDays); //no later than the upper day limit
                     break;
                 case "partsSchrottFromDate":
-                    ((DateTimePicker)item).Value = DateTime.Now.AddDays(-(double)settings.getClient(settingsTree.SelectedNode.Parent.Index).partsLowerDateDays - 1);
+                    ((DateTimePicker)item).Value = DateTime.Now.AddDays(-settings.getClient(settingsTree.SelectedNode.Parent.Index).partsLowerDateDays - 1);
                     break;
 
                 //SEEDS sub page
